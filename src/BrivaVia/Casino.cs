@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace BrivaVia
+{
+    public class Casino : MonoBehaviour {
+		public JackpotSpin Jackpot;
+    }
+}

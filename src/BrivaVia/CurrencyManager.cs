@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace BrivaVia{
+    public class CurrencyManager : MonoBehaviour {
+        public Currency Gold;
+        public Currency Gems;
+    }
+}

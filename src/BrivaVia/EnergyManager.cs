@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace BrivaVia{
+    public class EnergyManager : MonoBehaviour {
+        public Energy Food;
+    }
+}

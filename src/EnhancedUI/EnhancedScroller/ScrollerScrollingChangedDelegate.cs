@@ -1,0 +1,7 @@
+namespace EnhancedUI.EnhancedScroller
+{
+	/// <summary>
+	/// The bool is true while the scroller is moving.
+	/// </summary>
+	public delegate void ScrollerScrollingChangedDelegate(EnhancedScroller scroller, bool scrolling);
+}

@@ -1,0 +1,33 @@
+public class TimeServiceNull : ITimeService {
+    private TimeServiceNull() {
+    }
+
+    #region ITimeService Members
+
+    public float tpf {
+        get {
+            return 0f;
+        }
+    }
+
+    public float Speed {
+        get {
+            return 0f;
+        }
+        set {
+        }
+    }
+
+    public bool Pause {
+        get {
+            return false;
+        }
+        set {
+        }
+    }
+
+    #endregion
+    public static TimeServiceNull Create() {
+        return new TimeServiceNull();
+    }
+}
