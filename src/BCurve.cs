@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public interface IBCurve
-{
-	Vector3 GetCurvePoint(float t);
-}
-
 public abstract class AbstractBCurve : MonoBehaviour, IBCurve
 {
 	public abstract Transform P0 {get;}
