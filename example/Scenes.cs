@@ -1,14 +1,23 @@
 // The two scenes, built as the engine would load them: named objects, prefabs, pools and every
 // project reference wired by hand. The start and the tests load these same scenes.
+using BrivaVia;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Scenes
 {
+    /// <summary>Settings: where the server's custom data is read; empty means none.</summary>
+    public static string CustomDataUrl = "";
+
     public static void Register()
     {
         Engine.AddScene("MainMenu", MainMenu);
         Engine.AddScene("Dungeon", Dungeon);
+    }
+
+    static T Part<T>(string name, Transform parent) where T : Component
+    {
+        return Make(name, parent, typeof(T)).GetComponent<T>();
     }
 
     static GameObject Make(string name, Transform parent, params System.Type[] components)
@@ -18,10 +27,11 @@ public static class Scenes
         return go;
     }
 
-    /// <summary>What both scenes hold: the game clock and the key-phrase cheats.</summary>
+    /// <summary>What both scenes hold: the game clock, the Lantelin framework and the key-phrase cheats.</summary>
     static void Common()
     {
         Make("ServicesInitializer", null, typeof(ServicesInitializer));
+        MakeLantelin();
 
         var cheats = Make("Cheats", null, typeof(KeyPhraseTypedTrigger), typeof(RefreshLocalizationCheat), typeof(ShowCheatInfo));
         cheats.GetComponent<KeyPhraseTypedTrigger>().keyPhrase = "cheatKeyPhrase";
@@ -30,10 +40,89 @@ public static class Scenes
         cheats.GetComponent<ShowCheatInfo>().cheatLabelGameObject = info;
     }
 
+    /// <summary>One object with a named child per part: the save keys use the names.</summary>
+    static Lantelin MakeLantelin()
+    {
+        var lantelin = Part<Lantelin>("Lantelin", null);
+        var root = lantelin.transform;
+        lantelin.utils = Part<LantelinUtils>("Utils", root);
+        lantelin.saver = Part<SaverManager>("Saver", root);
+        lantelin.saver.Lantelin = Part<SimpleSaver>("LantelinSaver", lantelin.saver.transform);
+        var game = Part<SimpleSaver>("GameSaver", lantelin.saver.transform);
+        game.filename = "GameSave.txt";
+        lantelin.saver.Game = game;
+        lantelin.timer = Part<BrivaVia.Timer>("Timer", root);
+
+        lantelin.currency = Part<CurrencyManager>("Currency", root);
+        lantelin.currency.Gold = Part<Currency>("Gold", lantelin.currency.transform);
+        lantelin.currency.Gold.startingAmount = 100;
+        lantelin.currency.Gems = Part<Currency>("Gems", lantelin.currency.transform);
+
+        lantelin.energy = Part<EnergyManager>("Energy", root);
+        lantelin.energy.Food = Part<Energy>("Food", lantelin.energy.transform);
+        lantelin.energy.Food.replenishDuration = new TimerSpan { minutes = 10, seconds = 0 };
+
+        lantelin.signUp = Part<SignUp>("SignUp", root);
+        lantelin.signUp.RewardPath = Part<RewardPath>("RewardPath", lantelin.signUp.transform);
+        lantelin.signUp.RewardPath.rewardPathLength = 7;
+        lantelin.signUp.RewardPath.cyclic = true;
+
+        var checkers = lantelin.nextTimeChecker = Part<NextTimeChecker>("NextTimeChecker", root);
+        checkers.SignUp_RewardPath = Part<NextDayChecker>("SignUp_RewardPath", checkers.transform);
+        checkers.Quests = Part<NextDayChecker>("Quests", checkers.transform);
+        checkers.SignUp_RewardPath_Hours = Part<NextGameDayChecker_Hours>("SignUp_RewardPath_Hours", checkers.transform);
+        checkers.Quests_Hours = Part<NextGameDayChecker_Hours>("Quests_Hours", checkers.transform);
+        checkers.LoyaltyCard_Hours = Part<NextGameDayChecker_Hours>("LoyaltyCard_Hours", checkers.transform);
+
+        lantelin.casino = Part<Casino>("Casino", root);
+        lantelin.casino.Jackpot = Part<JackpotSpin>("Jackpot", lantelin.casino.transform);
+        lantelin.casino.Jackpot.spinItems = new[]
+        {
+            new SpinItem { realWeight = 40, visualWeight = 10 }, new SpinItem { realWeight = 30, visualWeight = 10 },
+            new SpinItem { realWeight = 20, visualWeight = 10 }, new SpinItem { realWeight = 9, visualWeight = 10 },
+            new SpinItem { realWeight = 1, visualWeight = 10 },
+        };
+
+        lantelin.rateMe = Part<RateMe>("RateMe", root);
+        lantelin.rateMe.GooglePlay_link = "market://details?id=com.example.dungeon";
+
+        lantelin.stats = Part<StatsManager>("Stats", root);
+        foreach (var field in typeof(StatsManager).GetFields())
+            field.SetValue(lantelin.stats, Make(field.Name, lantelin.stats.transform, field.FieldType).GetComponent(field.FieldType));
+
+        lantelin.social = Part<SocialManager>("Social", root);
+        lantelin.social.Server = Part<Server>("Server", lantelin.social.transform);
+        lantelin.social.Server.url = CustomDataUrl;
+
+        lantelin.achievements = Part<AchievementManager>("Achievements", root);
+        var killer = Part<Achievement_Int>("EnemyKiller", lantelin.achievements.transform);
+        killer.sourceStat = lantelin.stats.KilledEnemies;
+        killer.tiers = new[]
+        {
+            new Tier_Int { name = "Enemy killer", limit = 10, rewardAmount = 5, rewardCurrency = lantelin.currency.Gems },
+            new Tier_Int { name = "Enemy slayer", limit = 100, rewardAmount = 20, rewardCurrency = lantelin.currency.Gems },
+        };
+        var looter = Part<Achievement_Int>("GoldLooter", lantelin.achievements.transform);
+        looter.sourceStat = lantelin.stats.LootedGold;
+        looter.tiers = new[] { new Tier_Int { name = "Gold looter", limit = 1000, rewardAmount = 500, rewardCurrency = lantelin.currency.Gold } };
+        lantelin.achievements.Achievements = new AbstractAchievement[] { killer, looter };
+        return lantelin;
+    }
+
     static void MainMenu()
     {
         Make("Languages", null, typeof(Languages));
         Common();
+        var hud = Make("Hud", null).transform;
+        var gold = Part<CurrencyLabel>("GoldLabel", hud);
+        gold.gold = true;
+        gold.text = gold.gameObject.AddComponent<Text>();
+        var gems = Part<CurrencyLabel>("GemsLabel", hud);
+        gems.text = gems.gameObject.AddComponent<Text>();
+        var food = Part<EnergyLabel>("FoodLabel", hud);
+        food.text = food.gameObject.AddComponent<Text>();
+        var foodTime = Part<EnergyTimeLabel>("FoodTimeLabel", hud);
+        foodTime.text = foodTime.gameObject.AddComponent<Text>();
         var title = Make("Title", null, typeof(Text), typeof(LocalizedString));
         title.GetComponent<LocalizedString>().key = "menu.title";
     }

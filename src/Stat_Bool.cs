@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrivaVia.Lantelin.Saver;
 
 /// <summary>
 /// 	 Manages bool stats.
@@ -9,6 +8,11 @@ using BrivaVia.Lantelin.Saver;
 
 public class Stat_Bool : MonoBehaviour
 {
+	/// <summary>
+	/// The saver the stats use: Lantelin.Saver.Lantelin, as StatsManager's summary says.
+	/// </summary>
+	static BrivaVia.AbstractSaver Lantelin { get { return BrivaVia.Lantelin.Saver.Lantelin; } }
+
 	/// <summary>
 	/// Values stay false until Load finds a saved key; Initialize runs lazily so the first access,
 	/// not Awake, reads storage.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrivaVia.Lantelin.Saver;
 
 /// <summary>
 /// 	 Manages float stats.
@@ -9,6 +8,11 @@ using BrivaVia.Lantelin.Saver;
 
 public class Stat_Float : MonoBehaviour
 {
+	/// <summary>
+	/// The saver the stats use: Lantelin.Saver.Lantelin, as StatsManager's summary says.
+	/// </summary>
+	static BrivaVia.AbstractSaver Lantelin { get { return BrivaVia.Lantelin.Saver.Lantelin; } }
+
 	/// <summary>
 	/// Both totals start at 0 and change only through Add or the broadcast resets.
 	/// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrivaVia.Lantelin.Saver;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
@@ -10,6 +9,11 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 public class Stat_Int : MonoBehaviour
 {
+	/// <summary>
+	/// The saver the stats use: Lantelin.Saver.Lantelin, as StatsManager's summary says.
+	/// </summary>
+	static BrivaVia.AbstractSaver Lantelin { get { return BrivaVia.Lantelin.Saver.Lantelin; } }
+
 	/// <summary>
 	/// Held obscured in memory but saved and loaded as plain int.
 	/// </summary>

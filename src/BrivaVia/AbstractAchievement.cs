@@ -1,5 +1,4 @@
 using System;
-using Lantelin.Saver;
 using UnityEngine;
 
 namespace BrivaVia {

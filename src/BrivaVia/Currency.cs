@@ -1,6 +1,5 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Lantelin;
 using UnityEngine;
 
 namespace BrivaVia {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Lantelin;
 
 namespace BrivaVia{
     public class EnergyLabel : MonoBehaviour {

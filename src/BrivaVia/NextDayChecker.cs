@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Lantelin.Saver;
 
 namespace BrivaVia{
     public class NextDayChecker : MonoBehaviour {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using Lantelin;
+using static BrivaVia.Lantelin;
 
 namespace BrivaVia
 {
@@ -32,9 +32,9 @@ namespace BrivaVia
         {
             // When several flags are set, the first checked wins: quests, then reward path, then
             // loyalty card.
-            if (quests) return NextTimeChecker.Quests_Hours;
-            if (rewardPath) return NextTimeChecker.SignUp_RewardPath_Hours;
-            if (loyaltyCard) return NextTimeChecker.LoyaltyCard_Hours;
+            if (quests) return Lantelin.NextTimeChecker.Quests_Hours;
+            if (rewardPath) return Lantelin.NextTimeChecker.SignUp_RewardPath_Hours;
+            if (loyaltyCard) return Lantelin.NextTimeChecker.LoyaltyCard_Hours;
             return null;
         }
 

@@ -186,7 +186,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }

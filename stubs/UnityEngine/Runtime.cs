@@ -146,8 +146,7 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            if (!url.StartsWith("file://")) { load = client.GetByteArrayAsync(url); return; }
-            try { load = Task.FromResult(File.ReadAllBytes(url.Substring(7))); }
+            try { load = url.StartsWith("file://") ? Task.FromResult(File.ReadAllBytes(url.Substring(7))) : client.GetByteArrayAsync(url); }
             catch (Exception e) { load = Task.FromException<byte[]>(e); }
         }
 

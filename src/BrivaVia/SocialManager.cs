@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BrivaVia {
+	public class SocialManager : MonoBehaviour {
+
+		public Server Server;
+	}
+
+}
