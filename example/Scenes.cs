@@ -32,6 +32,10 @@ public static class Scenes
     {
         Make("ServicesInitializer", null, typeof(ServicesInitializer));
         MakeLantelin();
+        Make("Player", null, typeof(Player));
+        var audio = Part<AudioMaster>("AudioMaster", null);
+        foreach (var clip in typeof(AudioMaster).GetFields())
+            if (clip.FieldType == typeof(AudioClip)) clip.SetValue(audio, new AudioClip { name = clip.Name });
 
         var cheats = Make("Cheats", null, typeof(KeyPhraseTypedTrigger), typeof(RefreshLocalizationCheat), typeof(ShowCheatInfo));
         cheats.GetComponent<KeyPhraseTypedTrigger>().keyPhrase = "cheatKeyPhrase";
@@ -123,6 +127,32 @@ public static class Scenes
         food.text = food.gameObject.AddComponent<Text>();
         var foodTime = Part<EnergyTimeLabel>("FoodTimeLabel", hud);
         foodTime.text = foodTime.gameObject.AddComponent<Text>();
+        Engine.Fill(Part<RewardPanel>("RewardPanel", null)).panel.SetActive(false);
+        Part<AudioToggle>("MuteToggle", null);
+
+        var quests = Part<DailyQuestManager>("DailyQuests", null);
+        quests.questParents = new Transform[3];
+        for (int i = 0; i < quests.questParents.Length; i++) quests.questParents[i] = Make("QuestSlot" + i, quests.transform).transform;
+        var questTypes = new[] { typeof(DealDamage), typeof(FindKeys), typeof(FindTreasures), typeof(HaveGold), typeof(KillEnemies), typeof(LootGold), typeof(SpendGems) };
+        quests.questWeightedPrefabs = new WeightedQuest[questTypes.Length];
+        for (int i = 0; i < questTypes.Length; i++)
+        {
+            var quest = (AbstractQuest)Engine.Prefab(questTypes[i].Name, questTypes[i], typeof(QuestUI)).GetComponent(questTypes[i]);
+            quest.type = (Google2u.Quests.rowIds)i;
+            Engine.Fill(quest.GetComponent<QuestUI>());
+            quests.questWeightedPrefabs[i] = new WeightedQuest { item = quest, weight = 1f };
+        }
+        var questsTime = Part<NextGameDayHoursTimeLabel>("QuestsTimeLabel", null);
+        questsTime.quests = true;
+        questsTime.text = questsTime.gameObject.AddComponent<Text>();
+
+        var signUp = Make("SignUpPanel", null).transform;
+        foreach (Google2u.SignUp.rowIds day in System.Enum.GetValues(typeof(Google2u.SignUp.rowIds)))
+        {
+            var button = Part<SignUpRewardButton>("SignUp_" + day, signUp);
+            button.type = day;
+            Engine.Fill(button.gameObject.AddComponent<SignUpRewardButtonUI>());
+        }
         var title = Make("Title", null, typeof(Text), typeof(LocalizedString));
         title.GetComponent<LocalizedString>().key = "menu.title";
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using BrivaVia;
-using BrivaVia.Lantelin;
-using BrivaVia.Lantelin.Currency;
+using static BrivaVia.Lantelin;
 using UnityEngine.Analytics;
 using System.Collections.Generic;
 
@@ -203,7 +202,7 @@ abstract public class AbstractQuest : MonoBehaviour
         {
             if (rewardWithGems)
             {
-                Gems.Amount += reward;
+                Lantelin.Currency.Gems.Amount += reward;
                 RewardPanel.Instance.ShowGems(reward, "Loot");
                 Analytics.CustomEvent("Gems.Source.Quest", new Dictionary<string, object>
                     {
@@ -212,7 +211,7 @@ abstract public class AbstractQuest : MonoBehaviour
             }
             else
             {
-                Gold.Amount += reward;
+                Lantelin.Currency.Gold.Amount += reward;
                 RewardPanel.Instance.ShowGold(reward, "Loot");
 
                 Analytics.CustomEvent("Gold.Source.Quest", new Dictionary<string, object>

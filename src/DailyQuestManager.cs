@@ -1,8 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using BrivaVia;
-using BrivaVia.Lantelin;
+using static BrivaVia.Lantelin;
 
 /// <summary>
 /// Keeps one quest per entry of questParents. Quests are rolled by weight, no two share a group,
@@ -13,7 +12,7 @@ public class DailyQuestManager : MonoBehaviour
     private List<AbstractQuest> quests = new List<AbstractQuest>();
     public Transform[] questParents;
     public WeightedQuest[] questWeightedPrefabs;
-    private WeightedRandom<AbstractQuest> wrQuests = new WeightedRandom<AbstractQuest>();
+    private BrivaVia.WeightedRandom<AbstractQuest> wrQuests = new BrivaVia.WeightedRandom<AbstractQuest>();
 
     private bool initialized;
 

@@ -1,4 +1,4 @@
-using BrivaVia;
+using static BrivaVia.Lantelin;
 using UnityEngine;
 
 public class LootGold : AbstractQuest

@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Google2u;
-using BrivaVia;
-using BrivaVia.Lantelin;
-using BrivaVia.Lantelin.SignUp;
+using static BrivaVia.Lantelin;
 using UnityEngine.Analytics;
 
 /// <summary>
@@ -14,6 +12,8 @@ using UnityEngine.Analytics;
 public class SignUpRewardButton : MonoBehaviour
 {
     public SignUp.rowIds type;
+
+    private BrivaVia.RewardPath RewardPath { get { return BrivaVia.Lantelin.SignUp.RewardPath; } }
 
     private SignUpRewardButtonUI ui;
     private SignUpRewardButtonUI UI
@@ -37,7 +37,7 @@ public class SignUpRewardButton : MonoBehaviour
             // The row is looked up once and cached.
             if(dataRow == null)
             {
-                dataRow = SignUp.Instance.GetRow(type);
+                dataRow = Google2u.SignUp.Instance.GetRow(type);
             }
 
             return dataRow;
@@ -66,7 +66,7 @@ public class SignUpRewardButton : MonoBehaviour
     {
         get
         {
-            return 1997997997;
+            return DataRow._RewardAmount;
         }
     }
 

@@ -137,8 +137,8 @@ public class LantelinTests : GameTest
     [Fact]
     public void CheckersTellANewDayHourMinuteAndGameDay()
     {
-        var day = L.NextTimeChecker.Quests;
-        var gameDay = L.NextTimeChecker.Quests_Hours;
+        var day = new GameObject("D").AddComponent<NextDayChecker>();
+        var gameDay = new GameObject("G").AddComponent<NextGameDayChecker_Hours>();
         var hour = new GameObject("H").AddComponent<NextHourChecker>();
         var minute = new GameObject("M").AddComponent<NextMinuteChecker>();
         Assert.True(day.IsNextDay() && gameDay.IsNextGameDay() && hour.IsNextHour() && minute.IsNextMinute());
@@ -147,24 +147,25 @@ public class LantelinTests : GameTest
         Assert.False(day.IsNextDay() || gameDay.IsNextGameDay() || hour.IsNextHour() || minute.IsNextMinute());
         Assert.InRange(gameDay.GetSecondToNextGameDay(), 1, 8 * 3600);
 
-        SaveTime("NextTimeChecker.Day.Quests.lastCheck", DateTime.Now.AddDays(-1));
+        SaveTime("NextTimeChecker.Day.D.lastCheck", DateTime.Now.AddDays(-1));
         SaveTime("NextTimeChecker.Hour.H.lastCheck", DateTime.Now.AddHours(-1));
         Load("MainMenu");
-        Assert.True(L.NextTimeChecker.Quests.IsNextDay());
-        Assert.False(L.NextTimeChecker.Quests_Hours.IsNextGameDay());
+        Assert.True(new GameObject("D").AddComponent<NextDayChecker>().IsNextDay());
+        Assert.False(new GameObject("G").AddComponent<NextGameDayChecker_Hours>().IsNextGameDay());
         Assert.True(new GameObject("H").AddComponent<NextHourChecker>().IsNextHour());
     }
 
     [Fact]
     public void SaversKeepWhatTheySupport()
     {
-        var saver = L.Saver.Game;
+        var saver = new GameObject("Saver").AddComponent<SimpleSaver>();
+        saver.filename = "Test.txt";
         Assert.False(saver.SaveExists());
         saver.Save(new List<int> { 1, 2 }, "list");
         saver.Save(new Dictionary<string, float> { { "a", 1.5f } }, "dict");
         Assert.Equal(new List<int> { 1, 2 }, saver.LoadList<int>("list"));
         Assert.Equal(1.5f, saver.LoadDictionary<string, float>("dict")["a"]);
-        Assert.True(File.Exists(Path.Combine(SaveDir, "GameSave.txt")));
+        Assert.True(File.Exists(Path.Combine(SaveDir, "Test.txt")));
         saver.DeleteSave();
         Assert.False(saver.Exists("list"));
 

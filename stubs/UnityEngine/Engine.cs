@@ -53,6 +53,7 @@ namespace UnityEngine
             pendingScene = null; ActiveScene = null; QuitRequested = false; OpenedURL = null;
             PlayerPrefs.Forget();
             Gizmos.Drawn.Clear();
+            AudioListener.volume = 1f;
             Analytics.Analytics.Events.Clear();
             Application.ResetLog();
             Random.InitState(Environment.TickCount);

@@ -174,3 +174,20 @@ namespace UnityEngine.Analytics
         }
     }
 }
+
+namespace UnityEngine
+{
+    public class AudioClip : Object { }
+
+    /// <summary>The sound device is not rebuilt: keeps what was played.</summary>
+    public class AudioSource : Behaviour
+    {
+        public List<AudioClip> played = new List<AudioClip>();
+        public void PlayOneShot(AudioClip clip) { played.Add(clip); }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume = 1f;
+    }
+}
