@@ -8,6 +8,8 @@ public static class Scenes
 {
     /// <summary>Settings: where the server's custom data is read; empty means none.</summary>
     public static string CustomDataUrl = "";
+    /// <summary>Settings: where the code redeemer reads the codes; empty means none.</summary>
+    public static string CodesUrl = "";
 
     public static void Register()
     {
@@ -33,6 +35,7 @@ public static class Scenes
         Make("ServicesInitializer", null, typeof(ServicesInitializer));
         MakeLantelin();
         Make("Player", null, typeof(Player));
+        Make("ChartBoost", null, typeof(ChartBoostImmortal));
         var audio = Part<AudioMaster>("AudioMaster", null);
         foreach (var clip in typeof(AudioMaster).GetFields())
             if (clip.FieldType == typeof(AudioClip)) clip.SetValue(audio, new AudioClip { name = clip.Name });
@@ -128,7 +131,8 @@ public static class Scenes
         var foodTime = Part<EnergyTimeLabel>("FoodTimeLabel", hud);
         foodTime.text = foodTime.gameObject.AddComponent<Text>();
         Engine.Fill(Part<RewardPanel>("RewardPanel", null)).panel.SetActive(false);
-        Part<AudioToggle>("MuteToggle", null);
+
+        MenuPanels();
 
         var quests = Part<DailyQuestManager>("DailyQuests", null);
         quests.questParents = new Transform[3];
@@ -155,6 +159,98 @@ public static class Scenes
         }
         var title = Make("Title", null, typeof(Text), typeof(LocalizedString));
         title.GetComponent<LocalizedString>().key = "menu.title";
+    }
+
+    static T Filled<T>(string name, Transform parent) where T : Component
+    {
+        return Engine.Fill(Part<T>(name, parent));
+    }
+
+    /// <summary>The shops, offers, options and the dungeon selection of the main menu.</summary>
+    static void MenuPanels()
+    {
+        var gui = Part<MMGUIManager>("Gui", null);
+        gui.noFoodPanel = Make("NoFoodPanel", gui.transform);
+        gui.noFoodPanel.SetActive(false);
+        Part<MMManager>("MMManager", null).Gui = gui;
+
+        string[] gemIds = { "gems70", "gems360", "gems750", "gems1550", "gems4000", "gems8200" };
+        string[] cardIds = { "weeklycard", "monthlycard", "seasoncard", "annualcard" };
+        var starterPack = Filled<StarterPackPanel>("StarterPack", null);
+        starterPack.starterPackProductID = "com.example.dungeon.starterpack";
+        starterPack.starterPackButtonCountdownLabel = Filled<StarterPackCountdown>("StarterPackButtonCountdown", starterPack.transform);
+        starterPack.countdownLabel = Filled<StarterPackCountdown>("StarterPackCountdown", starterPack.transform);
+        starterPack.starterPackButtonCountdownLabel.starterPackPanel = starterPack.countdownLabel.starterPackPanel = starterPack;
+        starterPack.panel.SetActive(false);
+
+        var shop = Filled<MerchantGems>("GemShop", null);
+        gui.merchantGemsPanel = Make("GemShopPanel", shop.transform);
+        gui.merchantGemsPanel.SetActive(false);
+        shop.productIDs = System.Array.ConvertAll(gemIds, id => "com.example.dungeon." + id);
+        shop.gemsAmounts = new[] { 70, 360, 750, 1550, 4000, 8200 };
+        shop.dollarPrices = new[] { "$0.99", "$4.99", "$9.99", "$19.99", "$49.99", "$99.99" };
+        shop.doubleGoldProductID = "com.example.dungeon.doublegold";
+        shop.loyaltyCardsProductIDs = System.Array.ConvertAll(cardIds, id => "com.example.dungeon." + id);
+        shop.loyaltyDollarPrices = new[] { "$2.99", "$9.99", "$29.99", "$79.99" };
+        shop.loyaltyInitGemsAmounts = new[] { 100, 400, 2000, 7000 };
+        shop.storeInfoText.enabled = false;
+        shop.buyGemsButtons = new BuyGemsButton[6];
+        for (int i = 0; i < 6; i++)
+        {
+            shop.buyGemsButtons[i] = Filled<BuyGemsButton>("BuyGems" + i, gui.merchantGemsPanel.transform);
+            shop.buyGemsButtons[i].buyOption = i;
+            shop.buyGemsButtons[i].gemsMerchant = shop;
+            shop.buyGemsButtons[i].gemsBonusAmountGO.SetActive(false);
+        }
+        for (int i = 0; i < 4; i++)
+        {
+            var card = Filled<BuyLoyaltyCardButton>("BuyLoyaltyCard" + i, gui.merchantGemsPanel.transform);
+            card.cardOption = i;
+            card.gemsMerchant = shop;
+        }
+        var description = shop.loyaltyCardDescription = Filled<LoyaltyCardDescription>("LoyaltyCardDescription", shop.transform);
+        description.titleTexts = new[] { "Weekly card", "Monthly card", "Season card", "Annual card" };
+        description.descriptionTexts = new[] { "Gems every day for a week", "Gems every day for a month", "Gems every day for a season", "Gems every day for a year" };
+        description.futureGemsAmounts = new[] { 100, 120, 150, 180 };
+        description.futureDays = new[] { 7, 30, 120, 360 };
+        description.panel.SetActive(false);
+        shop.loyaltyPanel = Filled<LoyaltyPanel>("LoyaltyPanel", null);
+        shop.loyaltyPanel.panel.SetActive(false);
+
+        var merchant = Part<InAppMerchant>("InAppMerchant", null);
+        var ids = new System.Collections.Generic.List<string>(shop.productIDs);
+        ids.Add(shop.doubleGoldProductID);
+        ids.AddRange(shop.loyaltyCardsProductIDs);
+        ids.Add(starterPack.starterPackProductID);
+        merchant.productIDs = ids.ToArray();
+
+        var gold = Part<MerchantGold>("GoldShop", null);
+        gold.gemsPrices = new[] { 10, 50, 100 };
+        gold.goldAmounts = new[] { 1000, 6000, 15000 };
+        for (int i = 0; i < 3; i++)
+        {
+            var button = Filled<BuyGoldButton>("BuyGold" + i, gold.transform);
+            button.buyOption = i;
+            button.goldMerchant = gold;
+        }
+
+        Filled<SaleBanner>("SaleBanner", null);
+
+        var options = Filled<Options>("Options", null);
+        options.panel.SetActive(false);
+        options.devModePanel.SetActive(false);
+        options.starterPackPanel = starterPack;
+        options.muteToggle.gameObject.AddComponent<AudioToggle>();
+        var codes = options.codeRedeemerPanel = Filled<CodeRedeemerPanel>("CodeRedeemerPanel", options.transform);
+        codes.codeRedeemer = Part<CodeRedeemer>("CodeRedeemer", codes.transform);
+        codes.codeRedeemer.url = CodesUrl;
+
+        var selection = Filled<DungeonSelectionManager>("DungeonSelection", null);
+        selection.panel.SetActive(false);
+        selection.scroller = Part<EnhancedUI.EnhancedScroller.EnhancedScroller>("Scroller", selection.panel.transform);
+        var row = Engine.Prefab("SelectDungeonButton", typeof(SelectDungeonButton), typeof(SelectDungeonButtonUI));
+        Engine.Fill(row.GetComponent<SelectDungeonButtonUI>());
+        selection.selectDungeonButtonPrefab = row.GetComponent<SelectDungeonButton>();
     }
 
     static void Dungeon()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using BrivaVia;
-using BrivaVia.Lantelin;
+using static BrivaVia.Lantelin;
 
 /// <summary>
 /// Shop button for one gem pack. buyOption indexes gemsMerchant.gemsAmounts and dollarPrices, and

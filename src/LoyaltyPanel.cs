@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using BrivaVia.Lantelin;
+using static BrivaVia.Lantelin;
 
 public class LoyaltyPanel : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Collections;
 using VoxelBusters;
 using VoxelBusters.NativePlugins;
 using BrivaVia;
-using BrivaVia.Lantelin.Currency;
 using UnityEngine.Analytics;
 using System.Collections.Generic;
 
@@ -275,7 +274,7 @@ public class MerchantGems : MonoBehaviour
         SetFirstPurchaseDone(option);
 
         Debug.Log("Rewarding " + gemsAmount + " Gems... ");
-        Gems.Amount += gemsAmount;
+        Lantelin.Currency.Gems.Amount += gemsAmount;
         RewardPanel.Instance.ShowGems(gemsAmount, "Blessing");
         Analytics.CustomEvent("Gems.Source.Merchant", new Dictionary<string, object>
             {
@@ -350,7 +349,7 @@ public class MerchantGems : MonoBehaviour
         int initGemsAmount = loyaltyInitGemsAmounts[cardOption];
 
         Debug.Log("Rewarding Initial Loyalty Gems: " + initGemsAmount);
-        Gems.Amount += initGemsAmount;
+        Lantelin.Currency.Gems.Amount += initGemsAmount;
         RewardPanel.Instance.ShowGems(initGemsAmount, "Loyalties");
 
         // Card order is 0 weekly, 1 monthly, 2 season, 3 annual, and must match

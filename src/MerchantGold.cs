@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using BrivaVia;
-using BrivaVia.Lantelin;
-using BrivaVia.Lantelin.Currency;
+using static BrivaVia.Lantelin;
 using UnityEngine.Analytics;
 using System.Collections.Generic;
 
@@ -17,12 +16,12 @@ public class MerchantGold : MonoBehaviour
     public void Buy(int option)
     {
         // An exact balance is enough; too few gems opens the gem shop instead.
-        if (Gems.Amount >= gemsPrices[option])
+        if (Lantelin.Currency.Gems.Amount >= gemsPrices[option])
         {
-            Gems.Amount -= gemsPrices[option];
+            Lantelin.Currency.Gems.Amount -= gemsPrices[option];
             // Gem spending is recorded in stats only when the trade goes through.
             Stats.GemsSpend.Add(gemsPrices[option]);
-            Gold.Amount += goldAmounts[option];
+            Lantelin.Currency.Gold.Amount += goldAmounts[option];
 
             RewardPanel.Instance.ShowGold(goldAmounts[option], "Loot");
             AudioMaster.Instance.PlayCurrencySpend();

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using BrivaVia;
-using BrivaVia.Lantelin.Currency;
 using UnityEngine.UI;
-using BrivaVia.Lantelin.Social.Server;
 using UnityEngine.Analytics;
 using System.Collections.Generic;
 
@@ -19,6 +17,8 @@ public class Options : MonoBehaviour
     public StarterPackPanel starterPackPanel;
 
     private bool redeemableCodesEnabled;
+
+    private CustomData CustomData { get { return Lantelin.Social.Server.CustomData; } }
 
     void Start()
     {
@@ -73,7 +73,7 @@ public class Options : MonoBehaviour
         switch (rewardType)
         {
             case 0:
-                Gems.Amount += rewardAmount;
+                Lantelin.Currency.Gems.Amount += rewardAmount;
                 RewardPanel.Instance.ShowGems(rewardAmount, "Loot");
                 Analytics.CustomEvent("Gems.Source.RedeemableCodes", new Dictionary<string, object>
                     {
@@ -81,7 +81,7 @@ public class Options : MonoBehaviour
                     });
                 break;
             case 1:
-                Gold.Amount += rewardAmount;
+                Lantelin.Currency.Gold.Amount += rewardAmount;
                 RewardPanel.Instance.ShowGold(rewardAmount, "Loot");
                 Analytics.CustomEvent("Gold.Source.RedeemableCodes", new Dictionary<string, object>
                     {

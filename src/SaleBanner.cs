@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using BrivaVia.Lantelin;
+using static BrivaVia.Lantelin;
 
 public class SaleBanner : MonoBehaviour
 {

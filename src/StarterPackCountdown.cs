@@ -1,4 +1,4 @@
-using BrivaVia.Lantelin;
+using static BrivaVia.Lantelin;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;

@@ -89,7 +89,7 @@ public class MetaGameTests : GameTest
     [Fact]
     public void MutingIsSavedAndSilencesTheListener()
     {
-        Find<AudioToggle>("MuteToggle").Toggle(true);
+        Find<AudioToggle>("muteToggle").Toggle(true);
         Assert.Equal(0f, AudioListener.volume);
         Engine.Reset();
         Engine.PersistentDataPath = SaveDir;
@@ -97,7 +97,7 @@ public class MetaGameTests : GameTest
         Load("MainMenu");
         Assert.True(AudioMaster.Instance.AudioMuted);
         Assert.Equal(0f, AudioListener.volume);
-        Find<AudioToggle>("MuteToggle").Toggle(false);
+        Find<AudioToggle>("muteToggle").Toggle(false);
         Assert.Equal(1f, AudioListener.volume);
         AudioMaster.Instance.PlayLootGold();
         Assert.Equal("lootGold", AudioMaster.Instance.GetComponent<AudioSource>().played.Single().name);

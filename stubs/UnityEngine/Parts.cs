@@ -191,3 +191,11 @@ namespace UnityEngine
         public static float volume = 1f;
     }
 }
+
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable
+    {
+        public string text = "";
+    }
+}
