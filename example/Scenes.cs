@@ -1,6 +1,8 @@
 // The two scenes, built as the engine would load them: named objects, prefabs, pools and every
 // project reference wired by hand. The start and the tests load these same scenes.
+using System.Linq;
 using BrivaVia;
+using Google2u;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -69,7 +71,7 @@ public static class Scenes
         lantelin.energy.Food = Part<Energy>("Food", lantelin.energy.transform);
         lantelin.energy.Food.replenishDuration = new TimerSpan { minutes = 10, seconds = 0 };
 
-        lantelin.signUp = Part<SignUp>("SignUp", root);
+        lantelin.signUp = Part<BrivaVia.SignUp>("SignUp", root);
         lantelin.signUp.RewardPath = Part<RewardPath>("RewardPath", lantelin.signUp.transform);
         lantelin.signUp.RewardPath.rewardPathLength = 7;
         lantelin.signUp.RewardPath.cyclic = true;
@@ -253,8 +255,157 @@ public static class Scenes
         selection.selectDungeonButtonPrefab = row.GetComponent<SelectDungeonButton>();
     }
 
+    static GameObject Asset(string name, Transform parent, params System.Type[] components)
+    {
+        var go = Engine.Prefab(name, components);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    static DungeonTile TilePrefab(string name, bool canSpawnStuff, bool exit = false, bool treasure = false)
+    {
+        var tile = Asset(name, null, typeof(DungeonTile), typeof(SpriteRenderer)).GetComponent<DungeonTile>();
+        tile.CanSpawnStuff = canSpawnStuff;
+        tile.isExit = exit;
+        tile.isTreasure = treasure;
+        return tile;
+    }
+
+    static DungeonLayout LayoutPrefab(string name, params string[] rows)
+    {
+        var layout = Asset(name, null, typeof(DungeonLayout)).GetComponent<DungeonLayout>();
+        layout.rows = rows.Length;
+        layout.columns = rows[0].Length;
+        layout.playableCells = string.Concat(rows).Select(c => c == 'X').ToArray();
+        return layout;
+    }
+
+    /// <summary>A loot or special prefab: its script, and a sprite shown while it is uncovered.</summary>
+    static T StuffPrefab<T>(string name) where T : Component
+    {
+        var go = Asset(name, null, typeof(UncoverableStuff), typeof(T), typeof(SpriteRenderer), typeof(UncoverableStuff_SpriteRenderer));
+        go.GetComponent<UncoverableStuff_SpriteRenderer>().sRenderer = go.GetComponent<SpriteRenderer>();
+        return go.GetComponent<T>();
+    }
+
+    static ParticleSystem Particles(string name)
+    {
+        return Asset(name, null, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+    }
+
     static void Dungeon()
     {
         Common();
+        foreach (var pool in new[] { "DungeonTiles", "DungeonStuff", "Enemies", "Particles" }) Part<PathologicalGames.SpawnPool>(pool, null).poolName = pool;
+
+        var themes = new DungeonTheme[2];
+        for (int i = 0; i < themes.Length; i++)
+        {
+            themes[i] = Asset("Theme" + i, null, typeof(DungeonTheme)).GetComponent<DungeonTheme>();
+            themes[i].startingTilePrefabs = new[] { TilePrefab("StartTile" + i, false) };
+            themes[i].exitTilePrefabs = new[] { TilePrefab("ExitTile" + i, false, exit: true) };
+            themes[i].treasureTilePrefabs = new[] { TilePrefab("TreasureTile" + i, false, treasure: true) };
+            themes[i].playableTilePrefabs = new[] { TilePrefab("FloorTile" + i + "a", true), TilePrefab("FloorTile" + i + "b", true) };
+            themes[i].nonPlayableTilePrefabs = new[] { TilePrefab("WallTile" + i, false) };
+        }
+        var layouts = ScriptableObject.CreateInstance<DungeonLayouts>();
+        layouts.layoutPrefabs = new[]
+        {
+            LayoutPrefab("Hall", "XXXXXX", "X.XX.X", "XXXXXX", "XX..XX", "X.XX.X", "XXXXXX"),
+            LayoutPrefab("Crossing", "XXX.XX", "XXX.XX", "XXXXXX", ".XXXX.", "XXXXXX", "XX.XXX"),
+        };
+        var config = ScriptableObject.CreateInstance<DungeonConfig>();
+        config.themes = themes;
+        config.layouts = layouts;
+        var groups = config.enemyGroups = new[] { ScriptableObject.CreateInstance<DungeonEnemyGroup>(), ScriptableObject.CreateInstance<DungeonEnemyGroup>() };
+        groups[0].enemyIDs = new[] { Enemies.rowIds.SKELETON_1, Enemies.rowIds.SKELETON_2, Enemies.rowIds.OGRE_1, Enemies.rowIds.OGRE_2 };
+        groups[0].bossIDs = new[] { Enemies.rowIds.SKELETON_4, Enemies.rowIds.OGRE_4 };
+        groups[1].enemyIDs = new[] { Enemies.rowIds.SKELETON_3, Enemies.rowIds.OGRE_3, Enemies.rowIds.DARK_KNIGHT_1, Enemies.rowIds.DARK_KNIGHT_2 };
+        groups[1].bossIDs = new[] { Enemies.rowIds.DARK_KNIGHT_3, Enemies.rowIds.DARK_KNIGHT_4 };
+
+        var manager = Part<DungeonManager>("DungeonManager", null);
+        manager.builder = Part<DungeonBuilder>("DungeonBuilder", null);
+        manager.builder.config = config;
+        manager.builder.dungeonParent = Make("Dungeon", null).transform;
+        manager.DungeonFloorController = Part<DungeonFloorController>("DungeonFloorController", null);
+        manager.FightController = Part<FightController>("FightController", null);
+        manager.dungeonAnalytics = Part<DungeonAnalytics>("DungeonAnalytics", null);
+        Part<SkillMaster>("SkillMaster", null);
+
+        var effects = manager.EffectManager = Part<EffectManager>("EffectManager", null);
+        effects.fireHitPrefab = Particles("FireHit");
+        effects.healPrefab = Particles("Heal");
+        effects.resurrectionPrefab = Particles("Resurrection");
+
+        var models = Part<EnemyModelDatabase>("EnemyModelDatabase", null);
+        foreach (ENEMY_MODEL model in System.Enum.GetValues(typeof(ENEMY_MODEL)))
+            typeof(EnemyModelDatabase).GetField("enemyModel_" + model).SetValue(models, Asset(model.ToString(), null, typeof(ModelController)).transform);
+        var enemyManager = manager.EnemyManager = Part<EnemyManager>("EnemyManager", null);
+        enemyManager.modelDatabase = models;
+        var enemyPrefab = Asset("Enemy", null, typeof(UncoverableStuff), typeof(Enemy), typeof(EnemyUI), typeof(UncoverableStuff_GameObject));
+        Engine.Fill(enemyPrefab.GetComponent<EnemyUI>());
+        Engine.Fill(enemyPrefab.GetComponent<UncoverableStuff_GameObject>());
+        var enemy = enemyPrefab.GetComponent<Enemy>();
+        enemy.modelParent = Asset("ModelParent", enemyPrefab.transform).transform;
+        enemy.onDieParticlesPrefab = Particles("EnemyDied");
+        enemy.corpsePrefab = Asset("Corpse", null, typeof(SpriteRenderer)).transform;
+        enemyManager.enemyPrefab = enemyPrefab.transform;
+
+        var loot = manager.LootManager = Part<LootManager>("LootManager", null);
+        loot.dungeonKeyPrefab = StuffPrefab<DungeonKey>("Key").transform;
+        var barrel = StuffPrefab<Barrel>("Barrel");
+        barrel.explosionParticlesPrefab = Particles("Explosion").gameObject;
+        loot.barrelPrefab = barrel.transform;
+        var fullHealth = StuffPrefab<FullHealth>("FullHealth");
+        fullHealth.spriteRenderer = fullHealth.GetComponent<SpriteRenderer>();
+        fullHealth.fullSprite = new Sprite { name = "FullHealthFull" };
+        fullHealth.emptySprite = new Sprite { name = "FullHealthEmpty" };
+        fullHealth.healthTakenEffect = Particles("HealthTaken");
+        loot.lootPrefabs = new[]
+        {
+            new LootPrefabWeight { item = StuffPrefab<Coin>("Coin").transform, weight = 40 },
+            new LootPrefabWeight { item = StuffPrefab<Gem>("Gem").transform, weight = 5 },
+            new LootPrefabWeight { item = StuffPrefab<HealPotion>("HealPotion").transform, weight = 20 },
+            new LootPrefabWeight { item = fullHealth.transform, weight = 3 },
+            new LootPrefabWeight { item = StuffPrefab<Sword>("Sword").transform, weight = 10 },
+            new LootPrefabWeight { item = barrel.transform, weight = 8 },
+        };
+        var specials = manager.SpecialsManager = Part<DungeonSpecialsManager>("SpecialsManager", null);
+        var lotteryGuy = StuffPrefab<LotteryGuy>("LotteryGuy");
+        lotteryGuy.male = false;
+        specials.specialsPrefabs = new[]
+        {
+            new SpecialPrefabWeight { item = StuffPrefab<Gambler>("Gambler").transform, weight = 1 },
+            new SpecialPrefabWeight { item = lotteryGuy.transform, weight = 1 },
+        };
+
+        var heroModels = Part<HeroModelDatabase>("HeroModelDatabase", null);
+        heroModels.heroModel_KNIGHT = Asset("Knight", null, typeof(ModelController)).transform;
+        heroModels.heroModel_MAGE = Asset("Mage", null, typeof(ModelController)).transform;
+        var hero = manager.Hero = Part<DungeonHero>("Hero", null);
+        Engine.Fill(hero.gameObject.AddComponent<DungeonHeroUI>());
+        hero.modelPosition = Make("ModelPosition", hero.transform).transform;
+
+        var gui = manager.Gui = Filled<DungeonGUIManager>("DungeonGui", null);
+        gui.findKeyPanel.SetActive(false);
+        gui.fader = Part<UIFader>("Fader", gui.transform);
+        gui.skillPanel = Part<Dung_SkillPanel>("SkillPanel", gui.transform);
+        for (int i = 0; i < 4; i++) gui.skillPanel.slotTexts[i] = Part<Text>("Skill" + (i + 1), gui.skillPanel.transform);
+        gui.deathPanel = Filled<DeathPanel>("DeathPanel", gui.transform);
+        gui.deathPanel.panel.SetActive(false);
+        gui.sweepEnemyReward = Filled<SweepEnemiesReward>("SweepEnemiesReward", gui.transform);
+        gui.sweepEnemyReward.panel.SetActive(false);
+        gui.bloodSplash = Filled<BloodSplash>("BloodSplash", gui.transform);
+        gui.bloodSplash.splashImage.enabled = gui.bloodSplash.enabled = false;
+        gui.treasureHunt = Part<DungeonTreasureHunt>("TreasureHunt", gui.transform);
+        gui.treasureHunt.treasureInfo = Filled<TreasureInfo>("TreasureInfo", gui.treasureHunt.transform);
+        gui.treasureHunt.treasureInfo.panel.SetActive(false);
+        gui.gamblersWheel = Filled<GamblersWheel>("GamblersWheel", gui.transform);
+        gui.gamblersWheel.panel.SetActive(false);
+        gui.gamblersWheel.itemGoldRewards = new[] { 10, 40, 80, 150, 1000 };
+        gui.lottery = Filled<LotteryPanel>("Lottery", gui.transform);
+        gui.lottery.panel.SetActive(false);
+        gui.lottery.goldPrizes = new[] { 10, 25, 50, 100 };
+        Filled<ChooseEnemy>("ChooseEnemy", gui.transform).panel.SetActive(false);
     }
 }

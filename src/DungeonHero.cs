@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Analytics;
 
 using CodeStage.AntiCheat.ObscuredTypes;
-using BrivaVia.Lantelin;
+using static BrivaVia.Lantelin;
 
 /// <summary>
 /// The hero's stats, its four skills and how attacks, hits, heals and deaths pass through those

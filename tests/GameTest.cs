@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception:"));
         Engine.DataPath = dataPath;
         if (Directory.Exists(SaveDir)) Directory.Delete(SaveDir, true);
     }

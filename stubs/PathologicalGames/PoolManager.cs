@@ -52,9 +52,18 @@ namespace PathologicalGames
             return inst;
         }
 
+        /// <summary>Particles go back to the pool once they have played.</summary>
         public ParticleSystem Spawn(ParticleSystem prefab, Vector3 pos, Quaternion rot)
         {
-            return Spawn(prefab.transform, pos, rot).GetComponent<ParticleSystem>();
+            var inst = Spawn(prefab.transform, pos, rot);
+            StartCoroutine(DespawnWhenPlayed(inst, prefab.duration));
+            return inst.GetComponent<ParticleSystem>();
+        }
+
+        System.Collections.IEnumerator DespawnWhenPlayed(Transform inst, float duration)
+        {
+            yield return new WaitForSeconds(duration);
+            if (IsSpawned(inst)) Despawn(inst);
         }
 
         public bool IsSpawned(Transform instance) { return prefabOf.ContainsKey(instance) && !despawned.Contains(instance); }

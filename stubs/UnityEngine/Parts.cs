@@ -59,7 +59,10 @@ namespace UnityEngine
         public Rect pixelInset;
     }
 
-    public class ParticleSystem : Component { }
+    public class ParticleSystem : Component
+    {
+        public float duration = 1f;
+    }
 
     /// <summary>Keeps the triggers set, in order.</summary>
     public class Animator : Behaviour
