@@ -363,11 +363,11 @@ public static class Scenes
         fullHealth.healthTakenEffect = Particles("HealthTaken");
         loot.lootPrefabs = new[]
         {
-            new LootPrefabWeight { item = StuffPrefab<Coin>("Coin").transform, weight = 40 },
+            new LootPrefabWeight { item = StuffPrefab<Coin>("Coin").transform, weight = 30 },
             new LootPrefabWeight { item = StuffPrefab<Gem>("Gem").transform, weight = 5 },
-            new LootPrefabWeight { item = StuffPrefab<HealPotion>("HealPotion").transform, weight = 20 },
-            new LootPrefabWeight { item = fullHealth.transform, weight = 3 },
-            new LootPrefabWeight { item = StuffPrefab<Sword>("Sword").transform, weight = 10 },
+            new LootPrefabWeight { item = StuffPrefab<HealPotion>("HealPotion").transform, weight = 10 },
+            new LootPrefabWeight { item = fullHealth.transform, weight = 10 },
+            new LootPrefabWeight { item = StuffPrefab<Sword>("Sword").transform, weight = 15 },
             new LootPrefabWeight { item = barrel.transform, weight = 8 },
         };
         var specials = manager.SpecialsManager = Part<DungeonSpecialsManager>("SpecialsManager", null);
