@@ -83,6 +83,7 @@ namespace UnityEngine
             return Prefs.TryGetValue(key, out var e) && e.ValueKind == kind ? e.Deserialize<T>() : defaultValue;
         }
 
+        // An int is kept as a one-element array, so that an int and a float of one key stay apart as in Unity.
         public static void SetInt(string key, int value) { Set(key, new[] { value }); }
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
