@@ -132,7 +132,7 @@ public static class Scenes
         food.text = food.gameObject.AddComponent<Text>();
         var foodTime = Part<EnergyTimeLabel>("FoodTimeLabel", hud);
         foodTime.text = foodTime.gameObject.AddComponent<Text>();
-        Engine.Fill(Part<RewardPanel>("RewardPanel", null)).panel.SetActive(false);
+        Filled<RewardPanel>("RewardPanel", null).panel.SetActive(false);
 
         MenuPanels();
 

@@ -14,14 +14,12 @@ namespace EnhancedUI.EnhancedScroller
 
     public class EnhancedScrollerCellView : MonoBehaviour
     {
-        public int dataIndex;
     }
 
     public class EnhancedScroller : MonoBehaviour
     {
         public IEnhancedScrollerDelegate Delegate;
         public readonly List<EnhancedScrollerCellView> cells = new List<EnhancedScrollerCellView>();
-        public int jumpedToDataIndex = -1;
 
         public void ReloadData()
         {
@@ -31,7 +29,6 @@ namespace EnhancedUI.EnhancedScroller
             for (int i = 0; i < Delegate.GetNumberOfCells(this); i++)
             {
                 var cell = Delegate.GetCellView(this, i, i);
-                cell.dataIndex = i;
                 cell.transform.SetParent(transform, false);
                 cell.transform.localPosition = new Vector3(0, -y, 0);
                 y += Delegate.GetCellViewSize(this, i);
@@ -39,7 +36,8 @@ namespace EnhancedUI.EnhancedScroller
             }
         }
 
-        public void JumpToDataIndex(int dataIndex, float scrollerOffset, float cellOffset) { jumpedToDataIndex = dataIndex; }
+        /// <summary>Nothing is drawn, so there is nothing to scroll to.</summary>
+        public void JumpToDataIndex(int dataIndex, float scrollerOffset, float cellOffset) { }
 
         public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab) { return Instantiate(cellPrefab); }
     }

@@ -138,7 +138,7 @@ namespace UnityEngine
                 coroutines.RemoveAll(c => c.done);
                 foreach (var d in doomed.Where(d => d.Key <= time + 1e-6).ToList()) { doomed.Remove(d); Destroy(d.Value); }
                 GuiLabels.Clear();
-                foreach (var b in Behaviours().ToList()) if (Runs(b) && b.started) Call(b, "OnGUI");
+                foreach (var b in live) if (Runs(b) && b.started) Call(b, "OnGUI");
             }
             finally
             {
@@ -191,7 +191,7 @@ namespace UnityEngine
                 {
                     if (nowActive && !c.awoken) { waking.Add(c); continue; }
                     if (c.awoken && c is Behaviour b && b.enabled) Call(c, nowActive ? "OnEnable" : "OnDisable");
-                    if (!nowActive && c is MonoBehaviour m) StopCoroutines(m, null);
+                    if (!nowActive && c is MonoBehaviour m) StopCoroutines(m);
                 }
             if (deferring == 0) Wake();
         }
@@ -229,7 +229,7 @@ namespace UnityEngine
             if (c.destroyed) return;
             if (c.awoken && active && c is Behaviour b && b.enabled) Call(c, "OnDisable");
             if (c.awoken) Call(c, "OnDestroy");
-            if (c is MonoBehaviour m) StopCoroutines(m, null);
+            if (c is MonoBehaviour m) StopCoroutines(m);
             c.destroyed = true;
             if (!(c is Transform)) c.gameObject.components.Remove(c);
         }
@@ -299,9 +299,9 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var c in coroutines.Where(c => c.owner == (object)owner && (routine == null || c.stack.Contains(routine)))) c.done = true;
+            foreach (var c in coroutines.Where(c => c.owner == (object)owner)) c.done = true;
         }
 
         static void Step(Coroutine c)

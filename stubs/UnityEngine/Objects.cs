@@ -41,7 +41,6 @@ namespace UnityEngine
             if (go != null) go.kept = true;
         }
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = Engine.LiveObjects().Where(go => go.activeInHierarchy)
@@ -113,7 +112,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, true, options, false); }
         public void BroadcastMessage(string methodName) { Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, true); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options, true); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, true, options, true); }
     }
 
     public class Component : Object
@@ -132,11 +130,10 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
         public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
     }
 
     /// <summary>Position is the parent's position plus the local one; rotation and scale are not composed.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTr;
         internal readonly List<Transform> children = new List<Transform>();
@@ -153,7 +150,6 @@ namespace UnityEngine
         public Transform parent { get { return parentTr; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -189,8 +185,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
     }
 
     public class YieldInstruction { }

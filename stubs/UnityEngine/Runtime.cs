@@ -35,7 +35,6 @@ namespace UnityEngine
         public static float deltaTime { get { return Engine.deltaTime; } }
         public static float time { get { return (float)Engine.time; } }
         public static float realtimeSinceStartup { get { return (float)Engine.time; } }
-        public static int frameCount { get { return Engine.frameCount; } }
     }
 
     public static class Screen
@@ -153,7 +152,6 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone { get { return load.IsCompleted; } }
-        public string error { get { return load.IsFaulted ? load.Exception.InnerException.Message : null; } }
         public byte[] bytes { get { return load.IsCompletedSuccessfully ? load.Result : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return new Texture2D(bytes); } }
