@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Google2u;
 
 /// <summary>
@@ -71,10 +72,13 @@ public class DemoralizeSkill : BaseSkill
 }
 
 /// <summary>
-/// The enemy selected on the skill panel is stunned for Lvl turns; each step takes a turn off.
+/// The enemy selected on the skill panel is stunned for Lvl turns; each step takes a turn off, but
+/// the first step after the stun is the first turn it sits out.
 /// </summary>
 public class StunSkill : BaseSkill
 {
+    private readonly List<Enemy> stunnedSinceStep = new List<Enemy>();
+
     public StunSkill() : base(Skills.rowIds.STUN) { }
 
     public override void InitDungeon(bool locked)
@@ -90,17 +94,19 @@ public class StunSkill : BaseSkill
     {
         enemy.StunnedForTurns = Lvl;
         enemy.GetComponent<EnemyUI>().StunStatChanged();
+        stunnedSinceStep.Add(enemy);
     }
 
     public override void Step()
     {
         foreach (Enemy enemy in DungeonManager.Instance.DungeonFloorController.GetUncoveredEnemies())
         {
-            if (enemy.IsStunned)
+            if (enemy.IsStunned && !stunnedSinceStep.Contains(enemy))
             {
                 enemy.StunnedForTurns--;
             }
         }
+        stunnedSinceStep.Clear();
     }
 }
 

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using Google2u;
 
 /// <summary>
-/// The hero's four skills, one slot each. Tapping the stun skill's slot starts choosing the enemy
-/// to stun.
+/// The hero's four skills, one slot each. Tapping the stun skill's slot, unless it is locked,
+/// starts choosing the enemy to stun.
 /// </summary>
 public class Dung_SkillPanel : MonoBehaviour
 {
@@ -23,7 +23,9 @@ public class Dung_SkillPanel : MonoBehaviour
 
     public void SkillTapped(int slot)
     {
-        if (skills[slot] == Skills.rowIds.STUN)
+        HeroConfig cfg = Player.Instance.HeroCfg;
+        bool[] locked = { cfg.skill_1_locked, cfg.skill_2_locked, cfg.skill_3_locked, cfg.skill_4_locked };
+        if (skills[slot] == Skills.rowIds.STUN && !locked[slot])
         {
             DungeonManager.Instance.FightController.EnemySelectionMode = true;
         }

@@ -230,14 +230,22 @@ public class DungeonTests : GameTest
         Assert.True(Engine.Find("ChooseEnemy").GetComponent<ChooseEnemy>().panel.activeSelf);
         int hp = enemy.HP;
         Tap(Tile(0, 1));
-        Assert.Equal(1, enemy.StunnedForTurns);
+        Assert.Equal("1", enemy.GetComponent<EnemyUI>().stunnedTurnsText.text);
         Assert.Equal(hp, enemy.HP);
         Assert.Contains("Changed", enemy.GetComponent<EnemyUI>().stunStatAnimator.triggers);
 
         Tap(Tile(0, 1));
         Engine.Run(2f);
-        Assert.Equal(0, enemy.StunnedForTurns);
+        Assert.Equal(100, Hero.HP);
         Assert.Equal(hp - 2, enemy.HP);
+        Tap(Tile(0, 1));
+        Engine.Run(2f);
+        Assert.Equal(0, enemy.StunnedForTurns);
+        Assert.Equal(100 - EnemyDmg(enemy), Hero.HP);
+
+        Player.Instance.HeroCfg.skill_2_locked = true;
+        Manager.Gui.skillPanel.SkillTapped(1);
+        Assert.False(Manager.FightController.EnemySelectionMode);
     }
 
     [Fact]
