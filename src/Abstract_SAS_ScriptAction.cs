@@ -3,13 +3,19 @@ using System;
 
 /// <summary>
 /// Base of the scripted actions: Launch runs OnLaunch, and the action calls Done when it has
-/// finished. OnUpdate gets the game time of each frame while the component is enabled.
+/// finished, which launches nextAction. OnUpdate gets the game time of each frame while the
+/// component is enabled.
 /// </summary>
 public abstract class Abstract_SAS_ScriptAction : MonoBehaviour, I_SAS_ScriptAction
 {
     public event Action<I_SAS_ScriptAction> OnDone;
     public event Action<I_SAS_ScriptAction> OnLaunched;
     public event Action<I_SAS_ScriptAction> OnStopped;
+
+    /// <summary>
+    /// Launched when this action is done, so a chain set up in a scene goes on.
+    /// </summary>
+    public Abstract_SAS_ScriptAction nextAction;
 
     void Awake()
     {
@@ -44,6 +50,10 @@ public abstract class Abstract_SAS_ScriptAction : MonoBehaviour, I_SAS_ScriptAct
         if (OnDone != null)
         {
             OnDone(this);
+        }
+        if (nextAction != null)
+        {
+            nextAction.Launch();
         }
     }
 

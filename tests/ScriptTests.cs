@@ -86,14 +86,12 @@ public class ScriptTests : GameTest
             spawn.transformPrefab = prefab.transform;
             spawn.position = new Vector3(1, 0, 0);
             spawn.despawner = despawn = go.GetComponent<SAS_DespawnObject>();
-            wait = go.GetComponent<SAS_Wait>();
+            spawn.nextAction = wait = go.GetComponent<SAS_Wait>();
             wait.time = 1f;
+            wait.nextAction = despawn;
             go.GetComponent<SAS_Trigger_OnStart>().action = spawn;
             return go;
         });
-        spawn.OnDone += a => wait.Launch();
-        wait.OnDone += a => despawn.Launch();
-
         Engine.Frame();
         var inst = Engine.Find("Spark(Clone)");
         Assert.True(inst.activeSelf);
