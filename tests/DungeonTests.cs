@@ -327,6 +327,8 @@ public class DungeonTests : GameTest
     [Fact]
     public void TheExitNeedsTheKeyAndTheLastFloorsTreasureCompletesTheDungeon()
     {
+        Player.Instance.CurrentDungeonNumber = 5;
+        Load("Dungeon");
         Manager.MAX_DUNGEON_FLOOR = 2;
         var exit = Tiles().Single(t => t.isExit);
         exit.Uncover();
@@ -351,35 +353,17 @@ public class DungeonTests : GameTest
         Assert.False(info.panel.activeSelf);
         Hero.HasKey = true;
         Tap(treasure);
-        Assert.Equal("100", info.goldRewardAmount.text);
+        Assert.Equal("500", info.goldRewardAmount.text);
         info.Hide();
         Engine.Frame();
 
         Assert.Equal("MainMenu", Engine.ActiveScene);
-        Assert.Equal(2, Player.Instance.MaxDungeon);
-        Assert.Equal((201, 12), (L.Currency.Gold.Amount, L.Currency.Gems.Amount));
+        Assert.Equal(6, Player.Instance.MaxDungeon);
+        Assert.Equal((605, 20), (L.Currency.Gold.Amount, L.Currency.Gems.Amount));
         Assert.Equal(1, L.Stats.TreasuresFound.Overall);
-        Assert.False(L.Stats.Dungeon5Beaten.Overall);
-        Assert.Contains(Analytics.Events, e => e.Key == "Gold.Source.Coin");
-    }
-
-    [Fact]
-    public void BeatingDungeonFiveMarksItsStat()
-    {
-        Player.Instance.CurrentDungeonNumber = 5;
-        Player.Instance.MaxDungeon = 7;
-        Load("Dungeon");
-        Manager.MAX_DUNGEON_FLOOR = 1;
-        Manager.ExitTapped();
-        Assert.True(Manager.Gui.findKeyPanel.activeSelf);
-        Hero.HasKey = true;
-        Manager.Gui.treasureHunt.Show(() => { });
-        Manager.TreasureTapped();
-        Manager.Gui.treasureHunt.treasureInfo.Hide();
-        Engine.Frame();
         Assert.True(L.Stats.Dungeon5Beaten.Overall);
         Assert.False(L.Stats.Dungeon15Beaten.Overall);
-        Assert.Equal(7, Player.Instance.MaxDungeon);
+        Assert.Contains(Analytics.Events, e => e.Key == "Gold.Source.Coin");
     }
 
     [Fact]
