@@ -29,14 +29,23 @@ public class UtilityTests : GameTest
         Assert.Equal(0f, Services.GameTime.tpf);
     }
 
+    /// <summary>A clock whose every read takes 5 ms of real time.</summary>
+    class SlowClock : ITimeService
+    {
+        public float tpf { get { System.Threading.Thread.Sleep(5); return 0.5f; } }
+        public float Speed { get; set; }
+        public bool Pause { get; set; }
+    }
+
     [Fact]
     public void TheProfilerSumsEachReadOfTheClock()
     {
-        var time = TimeServiceProfiler.FromService("clock", TimeServiceStandard.FromSpeed(1f));
-        Engine.Frame(0.5f);
+        var time = TimeServiceProfiler.FromService("clock", new SlowClock());
         Assert.Equal(0.5f, time.tpf);
         float unused = time.tpf;
-        Assert.Contains("clock - OverallTime: 0ms, Calls: 2, Average: 0ms", Logs);
+        var report = System.Text.RegularExpressions.Regex.Match(Logs.Last(), "^clock - OverallTime: (.+)ms, Calls: 2, Average: .+ms$");
+        Assert.True(report.Success, Logs.Last());
+        Assert.True(float.Parse(report.Groups[1].Value) > 0);
         Assert.Throws<KeyNotFoundException>(() => SimpleProfiler.Instance.MarkEnd("never started"));
     }
 
@@ -62,7 +71,7 @@ public class UtilityTests : GameTest
         var real = new Timer { RealTime = true, AutoOff = false };
         real.Time = 10f;
         real.TimeIsUpEvent += () => fired++;
-        Engine.Run(9f);
+        Engine.Run(9.5f);
         real.RemapTime(1f);
         Assert.InRange(real.RemainingTime, 0.001f, 1f);
         Engine.Run(1f);

@@ -1,4 +1,5 @@
-// Stand-in for the Chartboost ad service (not rebuilt): logs and counts, shows nothing.
+// Stand-in for the Chartboost ad service (not rebuilt): logs, and counts the interstitials cached
+// and shown; shows nothing.
 using UnityEngine;
 
 namespace ChartboostSDK
@@ -13,14 +14,13 @@ namespace ChartboostSDK
 
     public static class CBExternal
     {
-        public static int Inits;
-        public static void init() { Inits++; Debug.Log("Chartboost: init"); }
+        public static void init() { Debug.Log("Chartboost: init"); }
     }
 
     public static class Chartboost
     {
         public static int Cached, Shown;
-        static Chartboost() { Engine.ResetHooks.Add(() => { Cached = Shown = CBExternal.Inits = 0; }); }
+        static Chartboost() { Engine.ResetHooks.Add(() => { Cached = Shown = 0; }); }
         public static void cacheInterstitial(CBLocation location) { Cached++; Debug.Log("Chartboost: interstitial cached at " + location); }
         public static void showInterstitial(CBLocation location) { Shown++; Debug.Log("Chartboost: interstitial shown at " + location); }
     }

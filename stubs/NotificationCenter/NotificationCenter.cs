@@ -15,10 +15,8 @@ public class NotificationCenter
 
     public class Notification
     {
-        public GameObject sender;
         public string name;
-        public object data;
-        public Notification(GameObject sender, string name, object data = null) { this.sender = sender; this.name = name; this.data = data; }
+        public Notification(string name) { this.name = name; }
     }
 
     public void AddObserver(GameObject observer, string name)
@@ -33,7 +31,7 @@ public class NotificationCenter
         if (observers.ContainsKey(name)) observers[name].Remove(observer);
     }
 
-    public void PostNotification(GameObject sender, string name) { PostNotification(new Notification(sender, name)); }
+    public void PostNotification(GameObject sender, string name) { PostNotification(new Notification(name)); }
     public void PostNotification(Notification notification)
     {
         if (!observers.ContainsKey(notification.name)) return;

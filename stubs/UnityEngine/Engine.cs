@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -24,6 +25,7 @@ namespace UnityEngine
         internal static double time;
         internal static float deltaTime;
         internal static int frameCount;
+        internal static readonly Stopwatch frameClock = Stopwatch.StartNew();
         static bool inFrame;
 
         public static string DataPath = FindAssets();
@@ -33,8 +35,6 @@ namespace UnityEngine
         public static string ActiveScene;
         /// <summary>Every error and exception logged since the last Reset.</summary>
         public static readonly List<string> Errors = new List<string>();
-        /// <summary>Labels drawn by GUI.Label in the last OnGUI pass.</summary>
-        public static readonly List<string> GuiLabels = new List<string>();
 
         static string FindAssets()
         {
@@ -48,7 +48,7 @@ namespace UnityEngine
         {
             foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); waking.Clear(); doomed.Clear(); scenes.Clear();
-            keysDown.Clear(); clicks.Clear(); Errors.Clear(); GuiLabels.Clear();
+            keysDown.Clear(); clicks.Clear(); Errors.Clear(); frameClock.Restart();
             time = 0; deltaTime = 0; frameCount = 0; deferring = 0; inFrame = false;
             pendingScene = null; ActiveScene = null; QuitRequested = false; OpenedURL = null;
             PlayerPrefs.Forget();
@@ -126,6 +126,7 @@ namespace UnityEngine
             frameCount++;
             deltaTime = dt;
             time += dt;
+            frameClock.Restart();
             inFrame = true;
             try
             {
@@ -137,7 +138,6 @@ namespace UnityEngine
                     if (!c.done && c.lastFrame != frameCount && (c.until == null || c.until())) Step(c);
                 coroutines.RemoveAll(c => c.done);
                 foreach (var d in doomed.Where(d => d.Key <= time + 1e-6).ToList()) { doomed.Remove(d); Destroy(d.Value); }
-                GuiLabels.Clear();
                 foreach (var b in live) if (Runs(b) && b.started) Call(b, "OnGUI");
             }
             finally

@@ -87,8 +87,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var needed in new[] { req.m_Type0, req.m_Type1 })
-                    if (needed != null && GetComponent(needed) == null) AddComponent(needed);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             Engine.Awaken(c);
@@ -110,7 +109,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options, false); }
         public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, false); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, true, options, false); }
-        public void BroadcastMessage(string methodName) { Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, true); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options, true); }
     }
 
@@ -124,11 +122,8 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
     }
 
@@ -207,9 +202,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -219,5 +213,5 @@ namespace UnityEngine
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
+    public sealed class CreateAssetMenuAttribute : Attribute { }
 }

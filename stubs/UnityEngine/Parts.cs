@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         /// <summary>A 1x1 transparent PNG: the placeholder for art and screenshots.</summary>
         public static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");
-        public readonly byte[] data;
-        public Texture2D(byte[] data) { this.data = data; }
     }
 
     public class Sprite : Object { }
@@ -38,7 +36,7 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, Depth = 3 }
 
     public class Camera : Behaviour
     {
@@ -118,8 +116,8 @@ namespace UnityEngine
     /// <summary>Immediate-mode GUI: a Button is true in the OnGUI pass after the host clicked its label.</summary>
     public static class GUI
     {
-        public static bool Button(Rect position, string text) { Engine.GuiLabels.Add(text); return Engine.clicks.Contains(text); }
-        public static void Label(Rect position, string text) { Engine.GuiLabels.Add(text); }
+        public static bool Button(Rect position, string text) { return Engine.clicks.Contains(text); }
+        public static void Label(Rect position, string text) { }
     }
 }
 

@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -29,12 +29,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>All of it game time, advanced by the host's frames.</summary>
+    /// <summary>
+    /// Game time, advanced by the host's frames; realtimeSinceStartup adds the real time since the
+    /// current frame began, so work timed inside a frame is measured.
+    /// </summary>
     public static class Time
     {
         public static float deltaTime { get { return Engine.deltaTime; } }
-        public static float time { get { return (float)Engine.time; } }
-        public static float realtimeSinceStartup { get { return (float)Engine.time; } }
+        public static float realtimeSinceStartup { get { return (float)(Engine.time + Engine.frameClock.Elapsed.TotalSeconds); } }
     }
 
     public static class Screen
@@ -154,7 +156,7 @@ namespace UnityEngine
         public bool isDone { get { return load.IsCompleted; } }
         public byte[] bytes { get { return load.IsCompletedSuccessfully ? load.Result : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
-        public Texture2D texture { get { return new Texture2D(bytes); } }
+        public Texture2D texture { get { return new Texture2D(); } }
     }
 }
 

@@ -67,7 +67,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
@@ -77,9 +76,7 @@ namespace UnityEngine
         /// <summary>Halves go to the even number, as in Unity.</summary>
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
     }
 

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace VoxelBusters.NativePlugins
 {
-    public enum eBillingTransactionState { PURCHASED, FAILED, RESTORED, REFUNDED }
+    public enum eBillingTransactionState { PURCHASED, FAILED, RESTORED }
 
     public enum eBillingTransactionVerificationState { NOT_CHECKED, SUCCESS, FAILED }
 
