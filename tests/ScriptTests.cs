@@ -73,22 +73,20 @@ public class ScriptTests : GameTest
     [Fact]
     public void ScriptedActionsSpawnWaitAndDespawn()
     {
-        SAS_SpawnObject spawn = null;
-        SAS_Wait wait = null;
-        SAS_DespawnObject despawn = null;
         var prefab = Engine.Prefab("Spark");
         Build(() =>
         {
             new GameObject("ServicesInitializer", typeof(ServicesInitializer));
             new GameObject("IngameMisc").AddComponent<SpawnPool>().poolName = "IngameMisc";
             var go = new GameObject("Actor", typeof(SAS_SpawnObject), typeof(SAS_Wait), typeof(SAS_DespawnObject), typeof(SAS_Trigger_OnStart));
-            spawn = go.GetComponent<SAS_SpawnObject>();
+            var spawn = go.GetComponent<SAS_SpawnObject>();
+            var wait = go.GetComponent<SAS_Wait>();
             spawn.transformPrefab = prefab.transform;
             spawn.position = new Vector3(1, 0, 0);
-            spawn.despawner = despawn = go.GetComponent<SAS_DespawnObject>();
-            spawn.nextAction = wait = go.GetComponent<SAS_Wait>();
+            spawn.despawner = go.GetComponent<SAS_DespawnObject>();
+            spawn.nextAction = wait;
             wait.time = 1f;
-            wait.nextAction = despawn;
+            wait.nextAction = spawn.despawner;
             go.GetComponent<SAS_Trigger_OnStart>().action = spawn;
             return go;
         });
