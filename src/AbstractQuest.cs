@@ -198,7 +198,7 @@ abstract public class AbstractQuest : MonoBehaviour
 
     private void ClaimReward()
     {
-        if (IsCompleted())
+        if (IsReadyToClaim)
         {
             if (rewardWithGems)
             {

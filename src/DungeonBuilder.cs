@@ -64,6 +64,8 @@ public class DungeonBuilder : MonoBehaviour
 	private void FillDungeonWithEnemies(DungeonLayout layout, int dungeonNumber, int floor, float enemyFillRate, float enemyHasLootProbability)
 	{
 		List<Enemy> enemies = new List<Enemy>();
+		// Rolled again until some enemy spawns, because one of them must carry the key.
+		do
 		for(int row = 0; row < layout.Rows; row++)
 		{
 			for(int col = 0; col < layout.Columns; col++)
@@ -90,9 +92,9 @@ public class DungeonBuilder : MonoBehaviour
 				}
 			}
 		}
+		while(enemies.Count == 0);
 
-		// Exactly one enemy carries the key. This needs at least one spawned enemy; with an empty
-		// list index 0 is out of range.
+		// Exactly one enemy carries the key.
 		enemies[Random.Range(0, enemies.Count)].SpawnOnDeath = DungeonManager.Instance.LootManager.SpawnDungeonKey();
 
 		foreach(Enemy enemy in enemies)
@@ -128,11 +130,11 @@ public class DungeonBuilder : MonoBehaviour
 
 	private void FillDungeonWithSpecials(DungeonLayout layout, int dungeonNumber, int floor, float specialProbability)
 	{
-		if(Random.value < specialProbability)
+		if(Random.value < specialProbability && layout.HasFreeSpawnTile())
 		{
 			DungeonLayoutTile layoutTile;
-			// Retries random playable tiles until one can spawn and is still empty. If no such
-			// tile exists, the loop never ends.
+			// Retries random playable tiles until one can spawn and is still empty. With no such
+			// tile left, the special is not placed.
 			do{
 				layoutTile = layout.GetRandomPlayableTile();
 			}while(!layoutTile.Tile.CanSpawnStuff || layoutTile.Tile.SpawnOnUncover != null);

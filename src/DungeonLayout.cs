@@ -119,6 +119,15 @@ public class DungeonLayout : MonoBehaviour
         return playable[UnityEngine.Random.Range(0, playable.Count)];
     }
 
+    public bool HasFreeSpawnTile()
+    {
+        foreach (var cell in Cells)
+        {
+            if (cell.playable && cell.Tile.CanSpawnStuff && cell.Tile.SpawnOnUncover == null) return true;
+        }
+        return false;
+    }
+
     private DungeonLayoutTile FirstFreeCell(bool playable, bool fromTheEnd)
     {
         for (int i = 0; i < rows * columns; i++)

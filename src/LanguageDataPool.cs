@@ -21,8 +21,8 @@ public class LanguageDataPool : ISerializable
             if (globalSetup == null)
             {
                 // The item with key "_Global" supplies multipliers for all labels. If it is
-                // absent, this stays null and is looked up again on every access.
-                globalSetup = GetLocalizedItem("_Global");
+                // absent, an item with no multipliers stands in.
+                globalSetup = GetLocalizedItem("_Global") ?? new Item();
             }
             return globalSetup;
         }

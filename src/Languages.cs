@@ -45,7 +45,7 @@ public class Languages : MonoBehaviour
     {
         dataPool = null;
         // If the file fails to load, dataPool is null and later lookups through GetLocalizedItem
-        // throw.
+        // find nothing.
         dataPool = serializer.LoadXML();
 
         if(dataPool == null)
@@ -73,7 +73,7 @@ public class Languages : MonoBehaviour
 
     public LanguageDataPool.Item GetLocalizedItem(string key)
     {
-        return dataPool.GetLocalizedItem(key);
+        return dataPool != null ? dataPool.GetLocalizedItem(key) : null;
     }
 
     public string GetLocalizedValue(string key)

@@ -35,8 +35,15 @@ public class LocalizedString : MonoBehaviour
     {
         if(label != null)
         {
-            // Scale and offset are applied again on every enable and refresh, so the offsets keep
-            // accumulating.
+            // Scale and offset are applied again on every enable and refresh, each time from the
+            // label's own scale and position, so they do not accumulate.
+            if(baseScale == null)
+            {
+                baseScale = label.transform.localScale;
+                basePosition = label.transform.localPosition;
+            }
+            label.transform.localScale = baseScale.Value;
+            label.transform.localPosition = basePosition.Value;
             Languages.Instance.SimpleLocalization(label, key);
         }
         else
@@ -51,4 +58,5 @@ public class LocalizedString : MonoBehaviour
     }
 
     Text label;
+    Vector3? baseScale, basePosition;
 }

@@ -78,13 +78,14 @@ public class LoyaltyPanel : MonoBehaviour
 		{
 			BrivaVia.Lantelin.NextTimeChecker.LoyaltyCard_Hours.SetCheckAtNow();
 			loyaltyAlreadyClaimed = false;
+			Save();
 			Refresh();
 		}
 	}
 
 	public void ClaimLoyaltyTapped()
 	{
-		if (gemPoolAmount >= GemsToTake)
+		if (!loyaltyAlreadyClaimed && gemPoolAmount >= GemsToTake)
 		{
 			int num = GemsToTake;
 			gemPoolAmount -= num;

@@ -85,6 +85,15 @@ public class SignUpRewardButton : MonoBehaviour
         Refresh();
     }
 
+    private void OnDestroy()
+    {
+        if (BrivaVia.Lantelin.SignUp != null)
+        {
+            RewardPath.CurrentRewardChangedEvent -= Refresh;
+            RewardPath.CurrentRewardClaimedEvent -= Refresh;
+        }
+    }
+
     private void Refresh()
     {
         UI.SetDay(Day);

@@ -157,7 +157,7 @@ public class Timer
 			
 			// if nextTime is low and timeToTime is too low, nextTime will be in past and Update method will immediately send TimeIsUp event
 			// that's why we need to check if nextTime is in past
-			while(nextTime <= UnityEngine.Time.realtimeSinceStartup)
+			while(timeToTime > 0 && nextTime <= UnityEngine.Time.realtimeSinceStartup)
 			{
 				nextTime += timeToTime;
 			}

@@ -51,7 +51,7 @@ public class XMLFileLoader : IDataProvider
 	/// </summary>
 	public string GetValue(string key)
 	{
-		LanguageDataPool.Item itemWon = dataPool.GetLocalizedItem(key);
+		LanguageDataPool.Item itemWon = dataPool != null ? dataPool.GetLocalizedItem(key) : null;
 		
 		if(itemWon != null)
 		{

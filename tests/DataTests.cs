@@ -26,13 +26,21 @@ public class DataTests : GameTest
             <Item><key>_Global</key><value/><fontSizeMult>0.5</fontSizeMult></Item>
             <Item><key>k</key><value>Hi</value><fontSizeMult>2</fontSizeMult><xScale>3</xScale><yOffset>1</yOffset><hidden>true</hidden></Item>
             </items></LanguageDataPool>");
-        var label = Build(() => new GameObject("L", typeof(Languages), typeof(Text)).GetComponent<Text>());
-
-        Languages.Instance.SimpleLocalization(label, "k");
+        var label = Build(() => { var go = new GameObject("L", typeof(Languages), typeof(Text), typeof(LocalizedString)); go.GetComponent<LocalizedString>().key = "k"; return go.GetComponent<Text>(); });
+        label.gameObject.SetActive(false);
+        label.gameObject.SetActive(true);
 
         Assert.Equal("Hi", label.text);
         Assert.False(label.enabled);
         Assert.Equal(new Vector3(3, 1, 1), label.transform.localScale);
+        Assert.Equal(new Vector3(0, 1, 0), label.transform.localPosition);
+
+        File.WriteAllText(Engine.DataPath + "/Resources/Localization/Languages.xml", @"<LanguageDataPool><items>
+            <Item><key>k</key><value>Ho</value><fontSizeMult>2</fontSizeMult><xScale>3</xScale><yOffset>1</yOffset></Item>
+            </items></LanguageDataPool>");
+        Languages.Instance.RefreshLocalization();
+        Assert.Equal("Ho", label.text);
+        Assert.Equal(new Vector3(6, 2, 1), label.transform.localScale);
         Assert.Equal(new Vector3(0, 1, 0), label.transform.localPosition);
     }
 
@@ -42,11 +50,12 @@ public class DataTests : GameTest
         Engine.DataPath = SaveDir;
         Build(() => new GameObject("Languages", typeof(Languages)));
         Assert.Contains(Logs, l => l.StartsWith("Language file could not be found"));
-        Assert.Throws<System.NullReferenceException>(() => Languages.Instance.GetLocalizedValue("menu.title"));
+        Assert.Equal("Localization not found. Key: menu.title", Languages.Instance.GetLocalizedValue("menu.title"));
 
         var misc = XMLFileLoader.Create("Misc", "/nowhere/", "Misc.xml");
         Assert.Contains(Logs, l => l.StartsWith("Misc: XMLFileLoader's file could not be found"));
-        Assert.Throws<System.NullReferenceException>(() => misc.GetValue("splashTime"));
+        Assert.Null(misc.GetValue("splashTime"));
+        Assert.Contains("Misc: Value not found. Key: splashTime", Engine.Errors);
     }
 
     [Fact]

@@ -67,6 +67,11 @@ public class DungeonTests : GameTest
         Assert.Equal("Floor 1", Manager.Gui.floorCountText.text);
         Assert.Equal(1, Chartboost.Shown);
         Assert.Equal(new[] { "DEMORALIZE", "STUN", "DOUBLE_ATTACK", "RESURRECTION" }, Manager.Gui.skillPanel.slotTexts.Select(t => t.text));
+
+        Manager.builder.config.enemyFillRate = 0.001f;
+        Assert.True(Manager.builder.BuildDungeonFloor(1, 2, false).floorInfo.enemyCount > 0);
+        Manager.builder.config.enemyFillRate = Manager.builder.config.specialsProbability = 1f;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Manager.builder.BuildDungeonFloor(1, 3, false)).Wait(5000));
     }
 
     [Fact]

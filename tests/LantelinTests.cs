@@ -34,8 +34,11 @@ public class LantelinTests : GameTest
     {
         var food = L.Energy.Food;
         Assert.Equal(-1, food.SecondsToReplenish);
+        var other = Build(() => new GameObject("Other", typeof(Text), typeof(EnergyLabel), typeof(EnergyTimeLabel)).GetComponent<Text>());
+        other.GetComponent<EnergyLabel>().food = other.GetComponent<EnergyTimeLabel>().food = false;
         food.CurrentAmount -= 2;
         Engine.Run(1.1f);
+        Assert.True(string.IsNullOrEmpty(other.text));
         Assert.Equal("3/5", Find<Text>("FoodLabel").text);
         Assert.InRange(food.SecondsToReplenish, 598, 600);
         Assert.StartsWith("09:5", Find<Text>("FoodTimeLabel").text);
@@ -69,6 +72,18 @@ public class LantelinTests : GameTest
         loaded.StopCountDown();
         Load("MainMenu");
         Assert.False(L.Timer.GetTimer("Test").IsRunning);
+
+        var again = L.Timer.GetTimer("Test");
+        again.StartCountDown();
+        SaveTime("Timer.TimerAction.Test.nextActionDateTime", DateTime.Now.AddSeconds(-5));
+        again.StartCountDown();
+        Assert.InRange(TimerAction.Load("Timer.TimerAction.Test").GetRemainingSecondsToAction(), 9, 10);
+
+        SaveTime("Timer.TimerAction.Test.nextActionDateTime", DateTime.Now.AddSeconds(-5));
+        Load("MainMenu");
+        L.Timer.GetTimer("Test").ActionReady += count => L.Timer.RegisterTimer("Other", new TimerSpan { seconds = 5 });
+        Engine.Run(1.1f);
+        Assert.True(L.Timer.ExistsTimer("Other"));
     }
 
     [Fact]
@@ -150,6 +165,7 @@ public class LantelinTests : GameTest
         SaveTime("NextTimeChecker.Day.D.lastCheck", DateTime.Now.AddDays(-1));
         SaveTime("NextTimeChecker.Hour.H.lastCheck", DateTime.Now.AddHours(-1));
         Load("MainMenu");
+        Assert.InRange(new GameObject("G").AddComponent<NextGameDayChecker_Hours>().GetSecondToNextGameDay(), 1, 8 * 3600);
         Assert.True(new GameObject("D").AddComponent<NextDayChecker>().IsNextDay());
         Assert.False(new GameObject("G").AddComponent<NextGameDayChecker_Hours>().IsNextGameDay());
         Assert.True(new GameObject("H").AddComponent<NextHourChecker>().IsNextHour());

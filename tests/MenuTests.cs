@@ -111,6 +111,7 @@ public class MenuTests : GameTest
         loyalty.BuyWeeklyCard();
         Assert.True(loyalty.IsLoyaltyReadyToBeClaimed);
         loyalty.ClaimLoyaltyTapped();
+        loyalty.ClaimLoyaltyTapped();
         Assert.Equal(110, L.Currency.Gems.Amount);
         Assert.False(loyalty.claimButton.interactable);
         Assert.False(loyalty.IsLoyaltyReadyToBeClaimed);
@@ -119,6 +120,8 @@ public class MenuTests : GameTest
         Assert.False(Shop.loyaltyPanel.IsLoyaltyReadyToBeClaimed);
         L.Saver.Lantelin.Save(System.DateTime.Now.AddHours(-1).ToBinary(), "NextGameDayChecker_Hours.LoyaltyCard_Hours.nextGameDay");
         Load("MainMenu");
+        Load("MainMenu");
+        Assert.True(Shop.loyaltyPanel.IsLoyaltyReadyToBeClaimed);
         Shop.loyaltyPanel.ClaimLoyaltyTapped();
         Assert.Equal(210, L.Currency.Gems.Amount);
         Assert.Equal("200", Shop.loyaltyPanel.gemsTakenText.text);

@@ -38,6 +38,9 @@ public class MetaGameTests : GameTest
         int gold = L.Currency.Gold.Amount, gems = L.Currency.Gems.Amount;
         ui.ClaimedTapped();
         Assert.True(L.Currency.Gold.Amount > gold || L.Currency.Gems.Amount > gems);
+        gold = L.Currency.Gold.Amount; gems = L.Currency.Gems.Amount;
+        ui.ClaimedTapped();
+        Assert.Equal((gold, gems), (L.Currency.Gold.Amount, L.Currency.Gems.Amount));
         Assert.False(ui.claimButton.interactable);
         Assert.True(ui.claimedObject.activeSelf);
         Assert.True(Engine.Find("RewardPanel").GetComponent<RewardPanel>().panel.activeSelf);

@@ -77,6 +77,9 @@ public class UtilityTests : GameTest
         Engine.Run(1f);
         real.Update(0);
         Assert.Equal(2, fired);
+        Assert.True(System.Threading.Tasks.Task.Run(() => real.RemapTime(0f)).Wait(2000));
+        real.Update(0);
+        Assert.Equal(3, fired);
     }
 
     [Fact]

@@ -87,6 +87,12 @@ namespace BrivaVia
             Initialize();
         }
 
+        void OnDestroy(){
+            if(replenishAction!=null){
+                replenishAction.ActionReady -= EnergyReplenished;
+            }
+        }
+
         /// <summary>
         /// Caps the gain at the room left. For example, 3 ready at 4 of 5 adds only 1.
         /// </summary>

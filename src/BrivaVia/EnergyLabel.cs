@@ -9,11 +9,14 @@ namespace BrivaVia{
         Energy energyToShow;
 
         /// <summary>
-        /// If food is false, GetEnergyToShow returns null and the subscription fails.
+        /// If food is false, GetEnergyToShow returns null and the label is left as it is.
         /// </summary>
         void Start()
         {
             energyToShow = GetEnergyToShow();
+            if(energyToShow == null){
+                return;
+            }
 
             energyToShow.EnergyChanged += Refresh;
 

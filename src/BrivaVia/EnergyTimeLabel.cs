@@ -17,6 +17,9 @@ namespace BrivaVia{
             done = false;
 
             energyToShow = GetEnergyToShow();
+            if(energyToShow == null){
+                return;
+            }
 
             StartCoroutine(RefreshCoroutine());
         }

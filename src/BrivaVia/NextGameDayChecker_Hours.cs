@@ -26,6 +26,7 @@ namespace BrivaVia {
 		}
 
 		public void SetCheckAtNow() {
+			Initialize();
 			if (System.DateTime.Compare(System.DateTime.Now, nextGameDay) > 0) {
 				nextGameDay = GetLatestGameDayStart().Add(new System.TimeSpan(gameDayHours, 0, 0));
 				Save();
@@ -43,6 +44,7 @@ namespace BrivaVia {
 		}
 
 		public int GetSecondToNextGameDay() {
+			Initialize();
 			if (System.DateTime.Compare(System.DateTime.Now, nextGameDay) > 0) { return 0; }
 			return (int)(nextGameDay.Subtract(System.DateTime.Now)).TotalSeconds;
 		}

@@ -90,7 +90,8 @@ public class Timer : MonoBehaviour
         {
             // Readiness is polled once per second, so events can fire up to a second late.
             yield return new WaitForSeconds(1);
-            foreach (TimerAction action in actions.Values) 
+            // A copy, so a handler may register or unregister timers.
+            foreach (TimerAction action in new List<TimerAction>(actions.Values)) 
             {
                 action.CheckReadiness();
             }

@@ -36,7 +36,7 @@ public class TimerAction
         
         private set
         {
-            // Saves only on a real change, avoiding a write on repeated Start or Stop calls.
+            // Saves only on a real change, avoiding a write on repeated Stop calls.
             if (isRunning != value)
             {
                 isRunning = value;
@@ -114,7 +114,8 @@ public class TimerAction
     {
         // Restarting always counts a full span from now and drops any progress.
         nextActionDateTime = DateTime.Now.Add(actionTimeSpan);
-        IsRunning = true;
+        isRunning = true;
+        Save();
     }
 
     public void StopCountDown() 
