@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using System.Collections.Generic;
 
 public class EnemyUI : MonoBehaviour {
   public Text hpText;
@@ -55,12 +56,14 @@ public class EnemyUI : MonoBehaviour {
     StartCoroutine(HideInfo(hitInfoTextGO, 0.7f));
   }
 
+  Dictionary<GameObject, int> shows = new Dictionary<GameObject, int>();
+
   /// <summary>
-  /// Each call starts its own timer, so an earlier timer can hide text that a later call just
-  /// showed.
+  /// Each call starts its own timer, and only the timer of the latest show hides the text.
   /// </summary>
   IEnumerator HideInfo(GameObject textGO, float delay = 1.5f) {
+    int show = shows[textGO] = (shows.ContainsKey(textGO) ? shows[textGO] : 0) + 1;
     yield return new WaitForSeconds(delay);
-    textGO.SetActive(false);
+    if(shows[textGO] == show) textGO.SetActive(false);
   }
 }

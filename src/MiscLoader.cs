@@ -95,7 +95,7 @@ public class MiscLoader : MonoBehaviour
 	/// </summary>
 	public string GetLocalizedValue(string key)
 	{
-		LanguageDataPool.Item itemWon = dataPool.GetLocalizedItem(key);
+		LanguageDataPool.Item itemWon = dataPool != null ? dataPool.GetLocalizedItem(key) : null;
 		
 		if(itemWon != null)
 		{

@@ -57,6 +57,7 @@ public class SplashLoader : MonoBehaviour
 				yield return www;
 				
 				displayer.AddSplash(www.texture);
+				www.Dispose();
 				// Only the first loaded splash starts the displayer; later runs keep adding.
 				if(firstSplash)
 				{

@@ -118,6 +118,7 @@ namespace BrivaVia {
 				Debug.LogWarning("Text is null at " + url);
 				if (CodeNonredeemable != null) { CodeNonredeemable(code, "Null data"); }
 			}
+			www.Dispose();
 		}
 
 		// Code Redeemer

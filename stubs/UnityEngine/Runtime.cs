@@ -140,7 +140,7 @@ namespace UnityEngine
     }
 
     /// <summary>file:// reads the file; http(s):// makes the real request.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly Task<byte[]> load;
         static readonly HttpClient client = new HttpClient();
@@ -157,6 +157,8 @@ namespace UnityEngine
         public byte[] bytes { get { return load.IsCompletedSuccessfully ? load.Result : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return new Texture2D(); } }
+        /// <summary>Holds nothing native, so there is nothing to release.</summary>
+        public void Dispose() { }
     }
 }
 
