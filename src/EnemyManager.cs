@@ -31,9 +31,9 @@ public class EnemyManager : MonoBehaviour {
   /// </summary>
   int GetEnemyHP(int dungeonNumber, int floor, bool boss) {
     int baseEnemyHp = (5 * (dungeonNumber - 1)) + floor;
-    float randomMultiplayerRange = 0.2f;
+    float randomMultiplierRange = 0.2f;
     int randomValueRange = 2;
-    float step = Random.Range(1 - randomMultiplayerRange, 1 + randomMultiplayerRange) * baseEnemyHp;
+    float step = Random.Range(1 - randomMultiplierRange, 1 + randomMultiplierRange) * baseEnemyHp;
     int stepWhole = Mathf.RoundToInt(step);
     stepWhole = Random.Range(stepWhole - randomValueRange, stepWhole + randomValueRange);
     int result = boss ? Mathf.RoundToInt(stepWhole * 2.0f) : stepWhole;
@@ -44,9 +44,9 @@ public class EnemyManager : MonoBehaviour {
     // The same base divided by 5, with a ±30% factor: dungeon 2, floor 3 gives 1.6 before the
     // random steps.
     float baseEnemyDmg = ((5 * (dungeonNumber - 1)) + floor) / 5f;
-    float randomMultiplayerRange = 0.3f;
+    float randomMultiplierRange = 0.3f;
     int randomValueRange = 2;
-    float step = Random.Range(1 - randomMultiplayerRange, 1 + randomMultiplayerRange) * baseEnemyDmg;
+    float step = Random.Range(1 - randomMultiplierRange, 1 + randomMultiplierRange) * baseEnemyDmg;
     int stepWhole = Mathf.RoundToInt(step);
     stepWhole = Random.Range(stepWhole - randomValueRange, stepWhole + randomValueRange);
     int result = boss ? Mathf.RoundToInt(stepWhole * 2.0f) : stepWhole;

@@ -40,7 +40,6 @@ public class KickStarterUtils
     public static T GetRandomEnum<T>()
     {
         Array values = System.Enum.GetValues(typeof(T));
-        T randomBought = (T)values.GetValue(UnityEngine.Random.Range(0, values.Length));
-        return randomBought;
+        return (T)values.GetValue(UnityEngine.Random.Range(0, values.Length));
     }
 }

@@ -102,19 +102,19 @@ public class Languages : MonoBehaviour
 
             //font size and offset
             float baseFontSizeX = item.baseFontSize == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? label.transform.localScale.x : item.baseFontSize;
-            float newValueX = baseFontSizeX * (item.fontSizeMult == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? 1f : item.fontSizeMult);
+            float newValueY = baseFontSizeX * (item.fontSizeMult == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? 1f : item.fontSizeMult);
 
             // Y scale is the base size times the item multiplier times the global multiplier. For
             // example, base 1, item 1.2 and global 0.5 give 0.6.
-            newValueX *= dataPool.GlobalSetup.fontSizeMult == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? 1f : dataPool.GlobalSetup.fontSizeMult;
-            float newValueY = newValueX;
+            newValueY *= dataPool.GlobalSetup.fontSizeMult == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? 1f : dataPool.GlobalSetup.fontSizeMult;
+            float newValueX = newValueY;
 
             // X scale additionally takes the item and global xScale factors, so it can stretch
             // text horizontally.
-            newValueY *= item.xScale == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? 1f : item.xScale;
-            newValueY *= dataPool.GlobalSetup.xScale == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? 1f : dataPool.GlobalSetup.xScale;
+            newValueX *= item.xScale == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? 1f : item.xScale;
+            newValueX *= dataPool.GlobalSetup.xScale == LanguageDataPool.Item.DEFAULT_ITEM_VALUE ? 1f : dataPool.GlobalSetup.xScale;
 
-            label.transform.localScale = new Vector3(newValueY, newValueX, 1f);
+            label.transform.localScale = new Vector3(newValueX, newValueY, 1f);
 
             Vector3 newL = label.transform.localPosition;
 

@@ -87,11 +87,11 @@ public class LoyaltyPanel : MonoBehaviour
 	{
 		if (!loyaltyAlreadyClaimed && gemPoolAmount >= GemsToTake)
 		{
-			int num = GemsToTake;
-			gemPoolAmount -= num;
-			gemsTakenAmount += num;
-			BrivaVia.Lantelin.Currency.Gems.Amount += num;
-			RewardPanel.Instance.ShowGems(num, "Loyalties");
+			int gems = GemsToTake;
+			gemPoolAmount -= gems;
+			gemsTakenAmount += gems;
+			BrivaVia.Lantelin.Currency.Gems.Amount += gems;
+			RewardPanel.Instance.ShowGems(gems, "Loyalties");
 			if (loyaltyDaysLeft > 0)
 			{
 				loyaltyDaysLeft--;
@@ -100,7 +100,7 @@ public class LoyaltyPanel : MonoBehaviour
 			// Save precedes Refresh so the new state is stored before it is shown.
 			Save();
 			Refresh();
-			UnityEngine.Analytics.Analytics.CustomEvent("Gems.Source.Merchant.Loyalty", new System.Collections.Generic.Dictionary<string, object> { { "Amount", num } });
+			UnityEngine.Analytics.Analytics.CustomEvent("Gems.Source.Merchant.Loyalty", new System.Collections.Generic.Dictionary<string, object> { { "Amount", gems } });
 		}
 	}
 
