@@ -8,9 +8,9 @@ public class ChooseEnemy : MonoBehaviour
     void Start()
     {
         // Handlers are never unsubscribed, so the FightController must not outlive this object.
-        DungeonManager.Instance.FightController.EnemySelectionModeStarted += new System.Action(HandleEnemySelectionModeStarted);
-        DungeonManager.Instance.FightController.EnemySelectionModeCancelled += new System.Action(HandleEnemySelectionModeCancelled);
-        DungeonManager.Instance.FightController.EnemySelected += new System.Action<Enemy>(HandleEnemySelected);
+        DungeonManager.Instance.FightController.EnemySelectionModeStarted += HandleEnemySelectionModeStarted;
+        DungeonManager.Instance.FightController.EnemySelectionModeCancelled += HandleEnemySelectionModeCancelled;
+        DungeonManager.Instance.FightController.EnemySelected += HandleEnemySelected;
     }
 
     /// <summary>

@@ -223,7 +223,7 @@ public class DungeonHero : MonoBehaviour
 
             // Passes the number of the revive that would follow; the ad revive is offered only
             // before the first one.
-            DungeonManager.Instance.Gui.ShowDeathPanel(Revive, (int)revivedCount + 1, (int)revivedCount == 0);
+            DungeonManager.Instance.Gui.ShowDeathPanel(Revive, revivedCount + 1, revivedCount == 0);
         }
         else
         {
@@ -310,7 +310,7 @@ public class DungeonHero : MonoBehaviour
             UI.HPStatChanged();
 
             // Float division; e.g. 24 of 100 HP is 0.24, which shows the blood splash.
-            if ((System.Single)HP / (System.Single)InitialHP < 0.25f)
+            if ((float)HP / InitialHP < 0.25f)
                 DungeonManager.Instance.Gui.ShowBloodSplash();
         }
 

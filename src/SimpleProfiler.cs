@@ -47,17 +47,13 @@ public class SimpleProfiler : MonoBehaviour {
             times.Add(name,0);
         }
 
-        float sum = times[name];
-        sum += (endTime - startTime);
-        times[name] = sum;
+        times[name] += endTime - startTime;
 
         if(!callTimes.ContainsKey(name)){
             callTimes.Add(name,0);
         }
 
-        int calls = callTimes[name];
-        calls++;
-        callTimes[name] = calls;
+        callTimes[name]++;
     }
 
     public void Print(){
