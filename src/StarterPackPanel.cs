@@ -256,7 +256,7 @@ public class StarterPackPanel : MonoBehaviour
         
         if (Lantelin.Saver.Game.Exists("StarterPack.EndTime"))
         {
-            starterPackEndsTime = System.DateTime.FromBinary(Lantelin.Saver.Game.Load<long>("StarterPack.EndTime"));
+            starterPackEndsTime = System.DateTime.FromBinary(Lantelin.Saver.Game.Load<System.Int64>("StarterPack.EndTime"));
         }
     }
 }
